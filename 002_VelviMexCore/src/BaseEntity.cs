@@ -1,0 +1,7 @@
+namespace VelviMex.Core
+{
+    public class BaseEntity
+    {
+        public int Id { get; set; }
+    }
+}

@@ -1,0 +1,11 @@
+using System.ComponentModel.DataAnnotations;
+
+namespace VelviMex.Core.Domian
+{
+    public class CustomerInRole
+    {
+        [Key]
+        public int PersonId { get; set; }
+        public int CustomerRoleId { get; set; }
+    }
+}

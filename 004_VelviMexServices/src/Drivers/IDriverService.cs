@@ -1,0 +1,9 @@
+using VelviMex.Core.Domian;
+
+namespace VelviMex.Services.Drivers
+{
+    public interface IDriverService
+    {
+        Person GetDriverOfTransaction(int transactionId);
+    }
+}

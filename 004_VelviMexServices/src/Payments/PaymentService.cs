@@ -1,0 +1,38 @@
+using VelviMex.Core.Domian;
+using VelviMex.Data.Repositories;
+
+namespace VelviMex.Services.Payments
+{
+    /// <summary>
+    /// Lists bank and cash accounts, told apart by fixed DataType and parent codes.
+    /// </summary>
+    public class PaymentService : IPaymentService
+    {
+        #region Fields
+        private readonly IRepository<Account> _accountRepository;
+        #endregion Fields
+
+        #region Ctor
+        public PaymentService(
+            IRepository<Account> accountRepository
+            )
+        {
+            _accountRepository = accountRepository;
+        }
+        #endregion
+
+        #region Methods
+
+        public IList<Account> GetAllBanks()
+        {
+            return _accountRepository.AsQueryable().Where(x => x.DataType == 2).ToList();
+        }
+        public IList<Account> GetAllFinancialFunds()
+        {
+            // Cash funds must meet all three conditions: DataType 1, parent account 34 and account
+            // type 1.
+            return _accountRepository.AsQueryable().Where(x => x.DataType == 1 && x.ParentId == 34 && x.AccAccountType==1).ToList();
+        }
+        #endregion
+    }
+}

@@ -1,0 +1,22 @@
+using VelviMex.Core.Domian;
+using VelviMex.Data.Repositories;
+
+namespace VelviMex.Services.Stores
+{
+    public class StoreService: IStoreService
+    {
+        private readonly IRepository<Account> _accountRepository;
+
+        public StoreService(IRepository<Account> accountRepository)
+        {
+            _accountRepository = accountRepository;
+        }
+
+        public List<Account> GetAllStores()
+        {
+            return _accountRepository.AsQueryable()
+                .Where(x => x.ParentId == 94 && x.AccAccountType == 15).ToList();
+        }
+
+    }
+}

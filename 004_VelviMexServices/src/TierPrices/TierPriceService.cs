@@ -1,0 +1,69 @@
+using VelviMex.Core.Domian;
+using VelviMex.Data.Repositories;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace VelviMex.Services.TierPrices
+{
+    /// <summary>
+    /// Tier price service
+    /// </summary>
+    public class TierPriceService : ITierPriceService
+    {
+        #region Fields
+
+        private readonly IRepository<CustomerRole> _customerRoleRepository;
+        private readonly IRepository<CustomerInRole> _customerInRoleRepository;
+        private readonly IRepository<TierPrice> _tierPriceRepository;
+
+        #endregion
+
+        #region Ctor
+
+        public TierPriceService(IRepository<CustomerRole> customerRoleRepository, IRepository<CustomerInRole> customerInRoleRepository, IRepository<TierPrice> tierPriceRepository)
+        {
+            _customerRoleRepository = customerRoleRepository;
+            _customerInRoleRepository = customerInRoleRepository;
+            _tierPriceRepository = tierPriceRepository;
+        }
+
+        #endregion
+
+        #region Methods
+
+        /// <summary>
+        /// Gets the customer role assignments
+        /// </summary>
+        public IList<CustomerInRole> GetCustomerInRoles()
+        {
+
+            var customerroles = _customerInRoleRepository.GetAll().ToList();
+
+            return customerroles;
+        }
+
+        /// <summary>
+        /// Gets a customer roles
+        /// </summary>
+        public IList<CustomerRole> GetCustomerRoles()
+        {
+            var customerroles = _customerRoleRepository.GetAll().ToList();
+     
+            return customerroles;
+        }
+
+
+        /// <summary>
+        /// Gets tier Prices
+        /// </summary>
+        public IList<TierPrice> GetTierPrices()
+        {
+
+            var tierPrices = _tierPriceRepository.GetAll().ToList();
+     
+            return tierPrices;
+        }
+
+        #endregion
+    }
+}

@@ -1,0 +1,14 @@
+using VelviMex.Core.Domian;
+
+namespace VelviMex.Services.Update
+{
+    public interface IUpdateService
+    {
+        int GetCurrentVersionOfWebService();
+        int GetCurrentVersionOfJalvatecNSSystem();
+        string GetCurrentVersionOfAndroid();
+
+        string GetDownloadUrlOfAnroid();
+        string GetDownloadUrlOfWebService();
+    }
+}

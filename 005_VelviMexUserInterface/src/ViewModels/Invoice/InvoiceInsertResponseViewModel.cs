@@ -1,0 +1,5 @@
+namespace VelviMex.UserInterface.ViewModels.Invoice;
+
+public class InvoiceInsertResponseViewModel
+{
+}

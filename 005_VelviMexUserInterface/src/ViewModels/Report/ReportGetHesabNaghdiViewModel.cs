@@ -1,0 +1,11 @@
+using VelviMex.Core.Models;
+using VelviMex.Services.Reports.Models;
+
+namespace VelviMex.UserInterface.ViewModels.Report
+{
+    public class ReportGetHesabNaghdiViewModel
+    {
+        public DateTime Date { get; set; }
+        public int DebitOrCredit { get; set; }
+    }
+}

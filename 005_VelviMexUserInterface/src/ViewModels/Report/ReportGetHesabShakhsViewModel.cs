@@ -1,0 +1,15 @@
+using VelviMex.Core.Models;
+using VelviMex.Services.Requests;
+
+namespace VelviMex.UserInterface.ViewModels.Report
+{
+    public class ReportGetHesabShakhsViewModel
+    {
+        public int PageIndex { get; set; }
+        public int PageSize { get; set; }
+        public int DepartmentId { get; set; }
+
+        public DateTime date { get; set; }
+        public int debitOrCredit { get; set; }
+    }
+}
