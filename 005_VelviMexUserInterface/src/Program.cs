@@ -1,4 +1,5 @@
 using VelviMex.Core.Domian;
+using VelviMex.Data.DataBaseContext;
 using VelviMex.Data.Repositories;
 using VelviMex.Services.Accounts;
 using VelviMex.Services.Authentication;
@@ -218,6 +219,8 @@ internal class Program
 
 
         app.MapControllers();
+
+        new VelviMexContext(app.Configuration).Database.EnsureCreated();
 
         app.Run();
     }

@@ -11,7 +11,7 @@ namespace VelviMex.Core.Helpers
         public static string NumberFormatWithDecimal => "#,##0." + "##########".Substring(0, 3) + ";-#,##0." + "##########".Substring(0, 3) + ";0.0";
         public static string NumberFormatNoDecimal => "#,##0;-#,##0;0";
         #region InverseCategory
-        public static string ToRialMoneyString(decimal value)
+        public static string ToRialMoneyString(this decimal value)
         {
             return value.ToString("#,##0;(#,##0);0.0");
         }

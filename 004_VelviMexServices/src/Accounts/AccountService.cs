@@ -45,7 +45,7 @@ namespace VelviMex.Services.Accounts
 
         public List<Account> GetAllIncomeExpense()
         {
-            return (from x in _accountRepository.AsQueryable() where x.AccAccountType == (int)AccAccountTypes.Cost && x.DataType != 0 select x).ToList();     
+            return (from x in _accountRepository.AsQueryable() where x.AccAccountType == (int)AccAccountTypes.IncomeExpense && x.DataType != 0 select x).ToList();     
         }
 
         public int GetSpecialAccountId(AccountDataTypes dataType)
@@ -84,7 +84,7 @@ namespace VelviMex.Services.Accounts
 
         public void CreateIncomeExpense(string name, string comment)
         {
-            var parent = Get(AccountDataTypes.hesab, AccAccountTypes.Cost).First();
+            var parent = Get(AccountDataTypes.Group, AccAccountTypes.IncomeExpense).First();
             _accountRepository.Insert(new Account()
             {
                 id = 0,
@@ -92,10 +92,10 @@ namespace VelviMex.Services.Accounts
                 NickName = name,
                 Comment = comment,
                 isDefault = false,
-                DataType = (int)AccountDataTypes.incomeExpenseCategory,
+                DataType = (int)AccountDataTypes.EarnedFee,
                 TypeId = 0,
                 NumberPre = parent.number,
-                number = IncreamentNumber(parent.membersCodeLen, AccountDataTypes.incomeExpenseCategory, AccAccountTypes.Cost),
+                number = IncreamentNumber(parent.membersCodeLen, AccountDataTypes.EarnedFee, AccAccountTypes.IncomeExpense),
                 ParentId = parent.id,
                 prop1 = "",
                 prop2 = "",
@@ -104,10 +104,10 @@ namespace VelviMex.Services.Accounts
                 prop5 = "",
                 SerializedProps = "",
                 membersCodeLen = 0,
-                BalanceType = (int)BalanceType.Debtor,
-                BalanceEnforcement = (int)BalanceEnforcement.Debit,
-                AccAccountType = (int)AccAccountTypes.Cost,
-                accBalanceSheetType = (int)AccBalanceSheetType.noneBalanceSheetType
+                BalanceType = (int)BalanceTypes.PositiveOnly,
+                BalanceEnforcement = (int)BalanceEnforcementTypes.Warning,
+                AccAccountType = (int)AccAccountTypes.IncomeExpense,
+                accBalanceSheetType = (int)AccountBalanceSheetType.General
             });
             _accountRepository.SaveChanges();
         }

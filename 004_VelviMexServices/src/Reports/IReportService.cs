@@ -1,4 +1,3 @@
-using VelviMex.Core.Customized;
 using VelviMex.Core.Models;
 using VelviMex.Core.Models.Reports;
 using System;

@@ -148,11 +148,11 @@ namespace VelviMex.Services.Reports
             var trans = _transactionRepository.GetById(transactionItem.transId);
             switch ((TransactionItemTypes)transactionItem.Type)
             {
-                case TransactionItemTypes.PersonDorC:
+                case TransactionItemTypes.Other:
                     return transactionItem.Amount < 0 ? "بستانکار" : "بدهکار";
-                case TransactionItemTypes.PersonDayany:
+                case TransactionItemTypes.Cash:
                     return transactionItem.Amount < 0 ? "پرداخت نقدی" : "دریافت نقدی";
-                case TransactionItemTypes.PersonEtebary:
+                case TransactionItemTypes.OnAccount:
                     {
                         // When the transaction's own person is the item's person, this is a credit
                         // receipt or payment. Otherwise the item moved between accounts and is
@@ -163,63 +163,63 @@ namespace VelviMex.Services.Reports
                         else
                             return transactionItem.Amount > 0 ? "انتقال به حساب" : "انتقال از حساب";
                     }
-                case TransactionItemTypes.PaymentChk:
+                case TransactionItemTypes.CheckPay:
                     return "پرداخت چک";
-                case TransactionItemTypes.PaymentReturnChk:
+                case TransactionItemTypes.CheckPayReceiveBack:
                     return "مرجوع چک پرداختی";
-                case TransactionItemTypes.ReceiveChk:
+                case TransactionItemTypes.CheckRec:
                     return "دریافت چک";
-                case TransactionItemTypes.ExpChk:
+                case TransactionItemTypes.CheckRecPay:
                     return "خرج چک";
-                case TransactionItemTypes.ReturnExpChk:
+                case TransactionItemTypes.CheckRecRecBack:
                     return "مرجوع چک خرجی";
-                case TransactionItemTypes.PaidPaymentChk:
+                case TransactionItemTypes.CheckPayCash:
                     return "پاس شدن چک پرداختی";
-                case TransactionItemTypes.PaidReceivedChk:
+                case TransactionItemTypes.CheckRecCash:
                     return "پاس شدن چک دریافتی";
-                case TransactionItemTypes.DiscountPeymentRec:
+                case TransactionItemTypes.Discount:
                     return transactionItem.Amount < 0 ? "پرداخت به صورت تخفیف" : "دریافت به صورت تخفیف";
-                case TransactionItemTypes.DR_CR:
+                case TransactionItemTypes.IncomeExpense:
                     return transactionItem.Amount > 0 ? "هزینه" : "درآمد";
-                case TransactionItemTypes.PrepayPaymentRec:
+                case TransactionItemTypes.PrePayment:
                     return transactionItem.Amount > 0 ? "پیش دریافت" : "پیش پرداخت";
-                case TransactionItemTypes.DepositToExpenses:
+                case TransactionItemTypes.Deposit:
                     return "واریز به حساب";
-                case TransactionItemTypes.QHavale:
+                case TransactionItemTypes.PayDeposit:
                     return "حواله / واریز به حساب دیگران";
-                case TransactionItemTypes.DebitCardCosts:
+                case TransactionItemTypes.DebitCard:
                     return transactionItem.Amount < 0 ? "پرداخت کارت بانک" : "دریافت کارت بانک";
-                case TransactionItemTypes.PersonFanny:
+                case TransactionItemTypes.PayBalance:
                     return transactionItem.Amount < 0 ? "دریافت طلب" : "پرداخت بدهی";
-                case TransactionItemTypes.SanadKala:
+                case TransactionItemTypes.Sale:
                     {
                         // A goods document's label depends on the transaction subtype rather than
                         // the item, so unknown sales types give an empty label.
                         switch ((SalesType)trans.TransactionSubType)
                         {
                             //#حواله خرید
-                            case SalesType.Referral_purchase:
+                            case SalesType.Buy:
                                 return "خرید";
                             //#حواله فروش
-                            case SalesType.Sale_Referral:
+                            case SalesType.Sell:
                                 return "فروش";
                             //#مرجوع از خرید
-                            case SalesType.Referal_from_Buying:
+                            case SalesType.ReturnBuy:
                                 return "مرجوع از خرید";
                             //#مرجوع از فروش
-                            case SalesType.Referral_from_sales:
+                            case SalesType.ReturnSell:
                                 return "مرجوع از فروش";
                             default:
                                 return "";
                         }
                     }
-                case TransactionItemTypes.AmalyatPrsl:
+                case TransactionItemTypes.SimpleSalary:
                     return transactionItem.Amount > 0 ? "پرداخت حقوق" : "مرجوع حقوق پرداختی";
-                case TransactionItemTypes.AmalyatHosSoud:
+                case TransactionItemTypes.Capital:
                     return transactionItem.Amount > 0 ? "کاهش سرمایه" : "افزایش سرمایه";
-                case TransactionItemTypes.AmalyatHosBrdsht:
+                case TransactionItemTypes.Drawing:
                     return transactionItem.Amount > 0 ? "برداشت" : "مرجوع برداشت";
-                case TransactionItemTypes.DepositToOthersBanks:
+                case TransactionItemTypes.Bank:
                     return transactionItem.Amount < 0 ? "برداشت از بانک" : "واریز به بانک";
                 default:
                     return "";
@@ -256,14 +256,14 @@ namespace VelviMex.Services.Reports
                 bool uies = transactionItem.AccId == 13 || transactionItem.AccId == 5 || transactionItem.AccId == 10 || transactionItem.AccId == 11 || transactionItem.AccId == 12;
                 switch ((TransactionItemTypes)transactionItem.Type)
                 {
-                    case TransactionItemTypes.PersonDorC:
+                    case TransactionItemTypes.Other:
                         if (uies)
                             return $"{account.Name} - {person.company}";
                         return account.Name;
-                    case TransactionItemTypes.PersonDayany:
+                    case TransactionItemTypes.Cash:
                         var note = _noteRepository.GetById(transactionItem.detailsId);
                         return note?.SerialNo;
-                    case TransactionItemTypes.PersonEtebary:
+                    case TransactionItemTypes.OnAccount:
                         {
                             var onAccountDetailItem = _onAccountDetailRepository.GetById(transactionItem.detailsId);
                             var result = $"{(trans.PersonId == transactionItem.PersonId ? string.Empty : _personService.GetFullName(person))} {string.Empty}";
@@ -288,7 +288,7 @@ namespace VelviMex.Services.Reports
                             }
                             return result;
                         }
-                    case TransactionItemTypes.PaymentChk:
+                    case TransactionItemTypes.CheckPay:
                         var checkPayItem = _checkPayRepository.GetById(transactionItem.detailsId);
                         StringBuilder details = new StringBuilder();
                         details.AppendFormat("شماره {0} ", checkPayItem.CheckNo);
@@ -302,7 +302,7 @@ namespace VelviMex.Services.Reports
                         if (checkPayItem.Status == 1 || checkPayItem.Status == 2)
                             details.AppendFormat("سررسید: {0} ", DateTimeHelper.ConvertMiladiToShamsi(checkPayItem.DueDate));
                         return details.ToString();
-                    case TransactionItemTypes.PaymentReturnChk:
+                    case TransactionItemTypes.CheckPayReceiveBack:
                         var checkPayItem2 = _checkPayRepository.GetById(transactionItem.detailsId);
                         StringBuilder details2 = new StringBuilder();
                         details2.AppendFormat("شماره {0} ", checkPayItem2.CheckNo);
@@ -313,28 +313,28 @@ namespace VelviMex.Services.Reports
                         if (checkPayItem2.Status == 1 || checkPayItem2.Status == 2)
                             details2.AppendFormat("سررسید: {0} ", DateTimeHelper.ConvertMiladiToShamsi(checkPayItem2.DueDate));
                         return details2.ToString();
-                    case TransactionItemTypes.ReceiveChk:
+                    case TransactionItemTypes.CheckRec:
                         var checkRecItem = _checkRecRepository.GetById(transactionItem.detailsId);
                         StringBuilder checkRecItemSB = new StringBuilder();
                         checkRecItemSB.AppendFormat("شماره {0} ", checkRecItem.CheckNo);
                         checkRecItemSB.AppendFormat("به مبلغ: {0} ", Converter.ToRialMoneyString(transactionItem.Amount));
                         checkRecItemSB.AppendFormat("سررسید: {0} ", DateTimeHelper.ConvertMiladiToShamsi(checkRecItem.DueDate));
                         return checkRecItemSB.ToString();
-                    case TransactionItemTypes.ExpChk:
+                    case TransactionItemTypes.CheckRecPay:
                         var checkRecItem2 = _checkRecRepository.GetById(transactionItem.detailsId);
                         StringBuilder checkRecItemSB2 = new StringBuilder();
                         checkRecItemSB2.AppendFormat("شماره {0} ", checkRecItem2.CheckNo);
                         checkRecItemSB2.AppendFormat("به مبلغ: {0} ", Converter.ToRialMoneyString(transactionItem.Amount));
                         checkRecItemSB2.AppendFormat("سررسید: {0} ", DateTimeHelper.ConvertMiladiToShamsi(checkRecItem2.DueDate));
                         return checkRecItemSB2.ToString();
-                    case TransactionItemTypes.ReturnExpChk:
+                    case TransactionItemTypes.CheckRecRecBack:
                         var checkRecItem3 = _checkRecRepository.GetById(transactionItem.detailsId);
                         StringBuilder checkRecItemSB3 = new StringBuilder();
                         checkRecItemSB3.AppendFormat("شماره {0} ", checkRecItem3.CheckNo);
                         checkRecItemSB3.AppendFormat("به مبلغ: {0} ", Converter.ToRialMoneyString(transactionItem.Amount));
                         checkRecItemSB3.AppendFormat("سررسید: {0} ", DateTimeHelper.ConvertMiladiToShamsi(checkRecItem3.DueDate));
                         return checkRecItemSB3.ToString();
-                    case TransactionItemTypes.PaidPaymentChk:
+                    case TransactionItemTypes.CheckPayCash:
                         var checkPayItem3 = _checkPayRepository.GetById(transactionItem.detailsId);
                         StringBuilder checkPayItem3SB = new StringBuilder();
                         checkPayItem3SB.AppendFormat("شماره {0} ", checkPayItem3.CheckNo);
@@ -345,33 +345,33 @@ namespace VelviMex.Services.Reports
                         if (checkPayItem3.Status == 1 || checkPayItem3.Status == 2)
                             checkPayItem3SB.AppendFormat("سررسید: {0} ", DateTimeHelper.ConvertMiladiToShamsi(checkPayItem3.DueDate));
                         return checkPayItem3SB.ToString();
-                    case TransactionItemTypes.PaidReceivedChk:
+                    case TransactionItemTypes.CheckRecCash:
                         var checkRecItem4 = _checkRecRepository.GetById(transactionItem.detailsId);
                         StringBuilder checkRecItem4SB = new StringBuilder();
                         checkRecItem4SB.AppendFormat("شماره {0} ", checkRecItem4.CheckNo);
                         checkRecItem4SB.AppendFormat("به مبلغ: {0} ", Converter.ToRialMoneyString(transactionItem.Amount));
                         checkRecItem4SB.AppendFormat("سررسید: {0} ", DateTimeHelper.ConvertMiladiToShamsi(checkRecItem4.DueDate));
                         return checkRecItem4SB.ToString();
-                    case TransactionItemTypes.DiscountPeymentRec:
+                    case TransactionItemTypes.Discount:
                         return string.Empty;
-                    case TransactionItemTypes.DR_CR:
+                    case TransactionItemTypes.IncomeExpense:
                         return account.Name;
-                    case TransactionItemTypes.PrepayPaymentRec:
+                    case TransactionItemTypes.PrePayment:
                         return $"{_personService.GetFullName(person)}";
-                    case TransactionItemTypes.DepositToExpenses:
+                    case TransactionItemTypes.Deposit:
                         return $"واریز به حساب {account.Name} فیش {transactionItem.externaldocNo}";
-                    case TransactionItemTypes.QHavale:
+                    case TransactionItemTypes.PayDeposit:
                         var QHavaleItem = _PayDepositDetailsRepository.GetById(transactionItem.detailsId);
                         StringBuilder QHavaleItemSB = new StringBuilder();
                         QHavaleItemSB.AppendFormat("شماره {0} ", QHavaleItem.BankDocNo);
                         QHavaleItemSB.AppendFormat("بانک {0} ", QHavaleItem.BankName);
                         return QHavaleItemSB.ToString();
-                    case TransactionItemTypes.DebitCardCosts:
+                    case TransactionItemTypes.DebitCard:
                         var debitCt = _debitCardDetailsRepository.GetById(transactionItem.detailsId);
                         return $"کارت بانک {account.Name}" + (debitCt.CardNo != "" ? " شماره: " + debitCt.CardNo : string.Empty) + (transactionItem.externaldocNo != "" ? " رسید: " + transactionItem.externaldocNo : string.Empty) + "";
-                    case TransactionItemTypes.PersonFanny:
+                    case TransactionItemTypes.PayBalance:
                         return $"{_personService.GetFullName(person)}";
-                    case TransactionItemTypes.SanadKala:
+                    case TransactionItemTypes.Sale:
                         var saleProp = _salePropRepository.GetById(transactionItem.detailsId);
                         decimal discountPercent;
                         if (saleProp.ShowDiscountInPercent)
@@ -398,13 +398,13 @@ namespace VelviMex.Services.Reports
                         // "2.5". The discount label and value are left out when the discount is
                         // zero.
                         return string.Format("{0} {1} ق واحد: {2} {3} {4}", Math.Abs(saleProp.Count).ToString("0.#########################") + " " + product.Unit + " ", product.Name, Converter.ToRialMoneyString(saleProp.UnitPrice), saleProp.Discount == 0 ? "" : "ت: ", saleProp.Discount == 0 ? "" : strDiscount);
-                    case TransactionItemTypes.AmalyatPrsl:
+                    case TransactionItemTypes.SimpleSalary:
                         return string.Format("{0} {1} مبلغ: {2} ", transactionItem.Amount < 0 ? "مرجوع حقوق پرداختی" : "حقوق", _personService.GetCompanyOrName(person), Converter.ToRialMoneyString(transactionItem.Amount));
-                    case TransactionItemTypes.AmalyatHosSoud:
+                    case TransactionItemTypes.Capital:
                         return string.Format("{0} {1} مبلغ: {2} ", GetActionString(transactionItem), _personService.GetCompanyOrName(person), Converter.ToRialMoneyString(transactionItem.Amount));
-                    case TransactionItemTypes.AmalyatHosBrdsht:
+                    case TransactionItemTypes.Drawing:
                         return string.Format("{0} {1} مبلغ: {2} ", GetActionString(transactionItem), _personService.GetCompanyOrName(person), Converter.ToRialMoneyString(transactionItem.Amount));
-                    case TransactionItemTypes.DepositToOthersBanks:
+                    case TransactionItemTypes.Bank:
                         return string.Format(" بانک {0}{1}", account.Name, (transactionItem.externaldocNo != "" ? " رسید: " + transactionItem.externaldocNo : string.Empty));
                     default:
                         // Types with no detail text throw here on purpose. The outer catch turns

@@ -78,7 +78,7 @@ namespace VelviMex.UserInterface.BullshitCodesInJalvatec
             foreach (var ti in transactionItems)
             {
                 SaleProp saleProp = null;
-                if (ti.Type == TransactionItem.ItemType.Product)
+                if (ti.Type == (int)TransactionItemTypes.Sale)
                 {
                     if (isPre)
                     {
@@ -122,7 +122,7 @@ namespace VelviMex.UserInterface.BullshitCodesInJalvatec
 
                 var row = generateRow(productService, serialService,transaction, ti, accountService.Get(ti.AccId), saleProp == null ? null : departmentService.Get(saleProp.departmentId), saleProp, addTax);
 
-                if (ti.AccId == (transaction.TransactionSubType == (int)TransactionSubService.Sell || transaction.TransactionSubType == (int)TransactionSubService.Return ? accountService.GetSpecialAccountId(AccountDataTypes.SaleOfGoodsVat) : accountService.GetSpecialAccountId(AccountDataTypes.RequiredTaxAndComplaints)))
+                if (ti.AccId == (transaction.TransactionSubType == (int)TransactionSubTypes.Sale || transaction.TransactionSubType == (int)TransactionSubTypes.SaleReturn ? accountService.GetSpecialAccountId(AccountDataTypes.SalesTaxSales) : accountService.GetSpecialAccountId(AccountDataTypes.SalesTaxPurchase)))
                 {
                     this.TaxRow = row;
                 }
@@ -136,7 +136,7 @@ namespace VelviMex.UserInterface.BullshitCodesInJalvatec
             , Account account, Department department, SaleProp saleProp, bool addTax)
         {
             TransactionItemRow row;
-            if (ti.Type == TransactionItem.ItemType.Product || ti.Type == TransactionItem.ItemType.DiscountForBuySell)
+            if (ti.Type == (int)TransactionItemTypes.Sale || ti.Type == (int)TransactionItemTypes.Discount)
             {
                 decimal discountPercent = 0;
                 if (saleProp.UnitPrice == 0 || saleProp.Count == 0 || saleProp.Discount == 0)

@@ -1,6 +1,5 @@
 using VelviMex.Core.Domian;
 using VelviMex.Services.TierPrices;
-using VelviMex.UserInterface.ViewModels.TierPrices;
 using Microsoft.AspNetCore.Mvc;
 using System.Linq;
 

@@ -1,5 +1,4 @@
 using VelviMex.Core.Models;
-using VelviMex.Services.Reports.Models;
 
 namespace VelviMex.UserInterface.ViewModels.Report
 {

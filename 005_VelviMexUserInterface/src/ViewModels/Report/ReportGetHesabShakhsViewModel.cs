@@ -1,5 +1,4 @@
 using VelviMex.Core.Models;
-using VelviMex.Services.Requests;
 
 namespace VelviMex.UserInterface.ViewModels.Report
 {

@@ -1,6 +1,4 @@
 using VelviMex.Core.Domian;
-using VelviMex.Services.Reports.Models;
-using VelviMex.Services.Responses;
 
 namespace VelviMex.UserInterface.ViewModels.Report
 {
