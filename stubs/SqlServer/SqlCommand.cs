@@ -37,7 +37,7 @@ namespace Microsoft.Data.SqlClient
             text = IsNull.Replace(text, "ifnull(");
             var top = Top.Match(text);
             if (top.Success)
-                text = Top.Replace(text, "select") + " limit " + top.Groups[1].Value;
+                text = Top.Replace(text, "select ") + " limit " + top.Groups[1].Value;
 
             var command = Connection.Connection.CreateCommand();
             command.CommandText = text;

@@ -116,10 +116,12 @@ namespace VelviMex.Services.Invoices
                 if (property != null)
                 {
                     // Resetting Id to 0 lets the database generate a fresh key; after SaveChanges
-                    // property.Id holds that new key, which the item then points to.
+                    // property.Id holds that new key, which the item then points to. The stored
+                    // property leaves the list, so its new key cannot match a later item.
                     property.Id = 0;
                     _salePropRepository.Insert(property);
                     _salePropRepository.SaveChanges();
+                    saleProps.Remove(property);
                 }
 
                 // For items on account 43, detailsId comes from a new on-account details row
@@ -197,6 +199,7 @@ namespace VelviMex.Services.Invoices
                     property.Id = 0;
                     _preSalePropRepository.Insert(property);
                     _preSalePropRepository.SaveChanges();
+                    saleProps.Remove(property);
                 }
 
                 // Pro-forma items never get on-account details; detailsId is the new property id
