@@ -1,4 +1,5 @@
 using System.Text.Json;
+using Microsoft.Extensions.Configuration;
 using VelviMex.Core.Domian;
 using VelviMex.Data.Repositories;
 
@@ -10,6 +11,7 @@ namespace VelviMex.Services.Update
 
 
         private readonly IRepository<NSSystem> _nssystemRepository;
+        private readonly IConfiguration _configuration;
 
         #endregion
         #region 
@@ -18,9 +20,10 @@ namespace VelviMex.Services.Update
         private const string CURRENT_VERSION_ANDROID = "1.32.0";
         private const string ANDROID_DOWNLOAD_URL = "https://downloads.example/Android/APK/app-release.apk";
 
-        public UpdateService(IRepository<NSSystem> nssystemRepository)
+        public UpdateService(IRepository<NSSystem> nssystemRepository, IConfiguration configuration)
         {
             _nssystemRepository = nssystemRepository;
+            _configuration = configuration;
         }
 
         #endregion
@@ -54,7 +57,7 @@ namespace VelviMex.Services.Update
         {
 
             //raw json file from server
-            string url = "http://203.0.113.10/updatelist.json";
+            string url = _configuration["AppSettings:UpdateListUrl"];
             List<WebServiceVersion> stateInfo;
             using (var webClient = new System.Net.WebClient())
             {

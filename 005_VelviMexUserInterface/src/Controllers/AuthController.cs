@@ -9,9 +9,11 @@ namespace VelviMex.UserInterface.Controllers
     public class AuthController : ControllerBase
     {
         private readonly IAuthenticationService _authenticationService;
-        public AuthController(IAuthenticationService authenticationService)
+        private readonly IConfiguration _configuration;
+        public AuthController(IAuthenticationService authenticationService, IConfiguration configuration)
         {
             _authenticationService = authenticationService;
+            _configuration = configuration;
         }
 
         [Route("/Auth/Active")]
@@ -26,7 +28,7 @@ namespace VelviMex.UserInterface.Controllers
             model.MacAddress = model.MacAddress.Trim();
             model.Code = model.Code.Trim();
 
-            var result = RestHelper.PostWithTuple<AuthActiveResponseViewModel, JalvatecActivationIndexViewModel>("https://activation.example/Activation/Index", new JalvatecActivationIndexViewModel()
+            var result = RestHelper.PostWithTuple<AuthActiveResponseViewModel, JalvatecActivationIndexViewModel>(_configuration["AppSettings:ActivationUrl"], new JalvatecActivationIndexViewModel()
             {
                 DeviceCode = model.MacAddress,
                 Application = 2,//هویت سی از هویت نرم افزار کسب می شود

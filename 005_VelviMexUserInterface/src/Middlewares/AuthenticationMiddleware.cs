@@ -20,7 +20,7 @@ public class AuthenticationMiddleware
     }
 
     public Task Invoke(HttpContext httpContext, IAuthenticationService authenticationService,
-        ISettingService settingService)
+        ISettingService settingService, IConfiguration configuration)
     {
         PathString path = httpContext.Request.Path;
         string header = httpContext.Request.Headers.Authorization;
@@ -50,7 +50,7 @@ public class AuthenticationMiddleware
             try
             {
                 result = VelviMex.Core.Helpers.RestHelper.PostWithTuple<AuthActiveResponseViewModel,
-                    JalvatecActivationIndexViewModel>("http://crm.vendor.example/api/v1/activation-soft-lock-verify",
+                    JalvatecActivationIndexViewModel>(configuration["AppSettings:LicenceCheckUrl"],
                     new JalvatecActivationIndexViewModel
                     {
                         DeviceCode = DeviceCode,
