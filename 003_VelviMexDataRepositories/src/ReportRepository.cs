@@ -36,14 +36,18 @@ namespace VelviMex.Data.Repositories
             public Transaction Transaction { get; set; }
         }
 
-        private static IQueryable<Line> Items(VelviMexContext context, DateTime fromDate, DateTime upTo)
+        /// <summary>
+        /// The items of transactions dated from fromDate up to, not including, before.
+        /// </summary>
+        private static IQueryable<Line> Items(VelviMexContext context, DateTime fromDate, DateTime before)
         {
-            var end = upTo.Date.AddDays(1);
             return from item in context.Set<TransactionItem>()
                    join transaction in context.Set<Transaction>() on item.transId equals transaction.Id
-                   where transaction.Date >= fromDate && transaction.Date < end
+                   where transaction.Date >= fromDate && transaction.Date < before
                    select new Line { Item = item, Transaction = transaction };
         }
+
+        private static DateTime EndOf(DateTime date) => date.Date.AddDays(1);
 
         private static bool Keep(decimal balance, int debitOrCredit)
         {
@@ -52,7 +56,7 @@ namespace VelviMex.Data.Repositories
 
         private static Dictionary<int, decimal> Balances(VelviMexContext context, List<int> accountIds, DateTime date)
         {
-            return Items(context, DateTime.MinValue, date)
+            return Items(context, DateTime.MinValue, EndOf(date))
                 .Where(x => accountIds.Contains(x.Item.AccId))
                 .Select(x => x.Item)
                 .AsEnumerable()
@@ -91,7 +95,7 @@ namespace VelviMex.Data.Repositories
         public IPagedList<HesabShakhsModel> GetHesabShakhs(int pageIndex, int pageSize, int departmentId, DateTime date, int debitOrCredit)
         {
             using var context = new VelviMexContext(_configuration);
-            var rows = Items(context, DateTime.MinValue, date)
+            var rows = Items(context, DateTime.MinValue, EndOf(date))
                 .Where(x => x.Item.AccId == PersonsLedger && (departmentId == 0 || x.Item.DepartmentId == departmentId))
                 .Select(x => new { x.Item.PersonId, x.Item.Amount, x.Transaction.Date })
                 .AsEnumerable()
@@ -127,7 +131,7 @@ namespace VelviMex.Data.Repositories
             using var context = new VelviMexContext(_configuration);
             var productIds = context.Set<ProductInGroup>().Where(x => x.GroupID == groupId).Select(x => x.ProductID).ToList();
             var products = context.Set<Product>().Where(x => groupId == 0 || productIds.Contains(x.Id)).OrderBy(x => x.Id).ToList();
-            var lines = (from line in Items(context, DateTime.MinValue, date)
+            var lines = (from line in Items(context, DateTime.MinValue, EndOf(date))
                          join saleProp in context.Set<SaleProp>() on line.Item.detailsId equals saleProp.Id
                          where line.Item.Type == GoodsLine && (storeId == 0 || line.Item.AccId == storeId)
                          select new { ProductId = line.Item.PersonId, line.Transaction.Date, line.Item.Id, saleProp.Count, saleProp.UnitPrice })
@@ -156,10 +160,10 @@ namespace VelviMex.Data.Repositories
         public List<SuratHesabShakhsModel> GetSuratHesabShakhs(int personId, DateTime fromDate, DateTime toDate, bool showDetails, bool showSummery, int branchId)
         {
             using var context = new VelviMexContext(_configuration);
-            var opening = Items(context, DateTime.MinValue, fromDate.AddDays(-1))
-                .Where(x => x.Item.AccId == PersonsLedger && x.Item.PersonId == personId && x.Transaction.Date < fromDate && (branchId == 0 || x.Transaction.BranchId == branchId))
+            var opening = Items(context, DateTime.MinValue, fromDate)
+                .Where(x => x.Item.AccId == PersonsLedger && x.Item.PersonId == personId && (branchId == 0 || x.Transaction.BranchId == branchId))
                 .Select(x => x.Item.Amount).AsEnumerable().Sum();
-            var rows = Items(context, fromDate, toDate)
+            var rows = Items(context, fromDate, EndOf(toDate))
                 .Where(x => x.Item.AccId == PersonsLedger && x.Item.PersonId == personId && (branchId == 0 || x.Transaction.BranchId == branchId))
                 .OrderBy(x => x.Transaction.Date).ThenBy(x => x.Item.Id)
                 .ToList();
@@ -220,10 +224,10 @@ namespace VelviMex.Data.Repositories
         {
             using var context = new VelviMexContext(_configuration);
             var bank = context.Set<Account>().Where(x => x.id == bankId).FirstOrDefault() ?? new Account();
-            var balance = Items(context, DateTime.MinValue, fromDate.AddDays(-1))
-                .Where(x => x.Item.AccId == bankId && x.Transaction.Date < fromDate)
+            var balance = Items(context, DateTime.MinValue, fromDate)
+                .Where(x => x.Item.AccId == bankId)
                 .Select(x => x.Item.Amount).AsEnumerable().Sum();
-            var rows = Items(context, fromDate, toDate)
+            var rows = Items(context, fromDate, EndOf(toDate))
                 .Where(x => x.Item.AccId == bankId && (transactionItemType == 0 || x.Item.Type == transactionItemType))
                 .OrderBy(x => x.Transaction.Date).ThenBy(x => x.Item.Id)
                 .ToList();

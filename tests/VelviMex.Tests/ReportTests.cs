@@ -53,7 +53,11 @@ public class ReportTests : IDisposable
     [Fact]
     public async Task Debit_or_credit_keeps_the_balances_of_that_side()
     {
-        async Task<int> Count(string path, object body) => (await _service.PostJson(path, body)) is JsonArray rows ? rows.Count : (int)(await _service.PostJson(path, body))["totalCount"];
+        async Task<int> Count(string path, object body)
+        {
+            var rows = await _service.PostJson(path, body);
+            return rows is JsonArray list ? list.Count : (int)rows["totalCount"];
+        }
 
         Assert.Equal(1, await Count("/Report/GetHesabNaghdi", new { Date = EndOfMarch, DebitOrCredit = 1 }));
         Assert.Equal(0, await Count("/Report/GetHesabNaghdi", new { Date = EndOfMarch, DebitOrCredit = 2 }));
