@@ -20,7 +20,7 @@ namespace Microsoft.Data.SqlClient
             Connection = connection;
         }
 
-        public SqlConnection Connection { get; }
+        internal SqlConnection Connection { get; }
         public CommandType CommandType { get; set; }
         public SqlParameterCollection Parameters { get; } = new();
 
@@ -50,7 +50,6 @@ namespace Microsoft.Data.SqlClient
     public class SqlParameter
     {
         public string ParameterName { get; set; }
-        public SqlDbType SqlDbType { get; set; }
         public object Value { get; set; }
     }
 
@@ -58,7 +57,8 @@ namespace Microsoft.Data.SqlClient
     {
         public SqlParameter Add(string parameterName, SqlDbType sqlDbType)
         {
-            var parameter = new SqlParameter { ParameterName = parameterName, SqlDbType = sqlDbType };
+            // SQLite types the value itself.
+            var parameter = new SqlParameter { ParameterName = parameterName };
             Add(parameter);
             return parameter;
         }
