@@ -92,11 +92,6 @@ internal class ServiceFactory : WebApplicationFactory<Program>
     /// Posts an invoice through /Invoice/Insert: type 1 is a purchase, 2 a sale; each line is
     /// (product, quantity, unit cost, tax percent, discount), paid on account by the customer.
     /// </summary>
-    public async Task<HttpResponseMessage> PostInvoice(int type, DateTime date, params (int Product, decimal Quantity, decimal Cost, decimal Tax, decimal Discount)[] lines)
-    {
-        return await PostInvoice(type, date, false, lines);
-    }
-
     public async Task<HttpResponseMessage> PostInvoice(int type, DateTime date, bool isPre, params (int Product, decimal Quantity, decimal Cost, decimal Tax, decimal Discount)[] lines)
     {
         var total = lines.Sum(x => (x.Quantity * x.Cost - x.Discount) * (1 + x.Tax / 100));
@@ -110,7 +105,7 @@ internal class ServiceFactory : WebApplicationFactory<Program>
 
     public async Task<int> Invoice(int type, DateTime date, params (int Product, decimal Quantity, decimal Cost, decimal Tax, decimal Discount)[] lines)
     {
-        var response = await PostInvoice(type, date, lines);
+        var response = await PostInvoice(type, date, false, lines);
         response.EnsureSuccessStatusCode();
         return (int)JsonNode.Parse(await response.Content.ReadAsStringAsync())["id"];
     }
