@@ -13,6 +13,8 @@ namespace VelviMex.Data.Repositories
     /// Computes the reports from the stored transactions. "Up to a date" takes the items of
     /// transactions dated on or before the end of that day; a date range takes the whole of its
     /// last day. Amounts go out as plain invariant numbers, which ReportService formats.
+    /// A person's statement rows carry the ledger amounts negated: what makes the person owe
+    /// more is negative, which ReportService and the prints read as the debtor side.
     /// </summary>
     public class ReportRepository : IReportRepository
     {
@@ -177,13 +179,13 @@ namespace VelviMex.Data.Repositories
             var balance = opening;
             var list = new List<SuratHesabShakhsModel>
             {
-                Row(-2, opening, opening, new Transaction { Date = fromDate, ExternalDocNo = "" })
+                Row(-2, -opening, opening, new Transaction { Date = fromDate, ExternalDocNo = "" })
             };
             foreach (var (item, transaction) in rows.Select(x => (x.Item, x.Transaction)))
             {
                 balance += item.Amount;
                 var isInvoice = transaction.TransactionType == (int)TransactionTypes.Sale && transaction.TransactionSubType >= 5 && transaction.TransactionSubType <= 8;
-                var summary = Row(0, item.Amount, balance, transaction);
+                var summary = Row(0, -item.Amount, balance, transaction);
                 summary.unitprice = goods[transaction.Id].Count().ToString();
                 summary.count = Number(goods[transaction.Id].Sum(x => x.Count));
 
@@ -192,7 +194,7 @@ namespace VelviMex.Data.Repositories
                     list.Add(summary);
                     continue;
                 }
-                list.Add(Row(item.Id, item.Amount, balance, transaction));
+                list.Add(Row(item.Id, -item.Amount, balance, transaction));
                 if (isInvoice && showDetails)
                 {
                     list.AddRange(goods[transaction.Id].Select(x => Row(x.Id, 0, balance, transaction)));

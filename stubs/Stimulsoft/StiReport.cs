@@ -1,7 +1,8 @@
 // Stand-in for Stimulsoft.Report.StiReport (Stimulsoft Reports, which no registry here serves).
 // A template (.mrt) here is an XML file whose Title element names the report. Render lays out the
-// title and then every registered table, a line per row with its values as they came; the PDF
-// export writes those lines through PdfPig with a TrueType font found on the machine.
+// title and then every registered table, a line per cell ("column: value", the value as it came)
+// and a blank line between rows; the PDF export writes those lines through PdfPig with a TrueType
+// font found on the machine, wrapping any line wider than the page between its margins.
 using System.Data;
 using System.Xml.Linq;
 using Stimulsoft.Base;
@@ -41,9 +42,11 @@ namespace Stimulsoft.Report
             {
                 _lines.Add(string.Empty);
                 _lines.Add(name);
-                _lines.Add(string.Join(" | ", table.Columns.Cast<DataColumn>().Select(x => x.ColumnName)));
                 foreach (DataRow row in table.Rows)
-                    _lines.Add(string.Join(" | ", row.ItemArray.Select(x => Convert.ToString(x))));
+                {
+                    _lines.Add(string.Empty);
+                    _lines.AddRange(table.Columns.Cast<DataColumn>().Select(x => x.ColumnName + ": " + Convert.ToString(row[x])));
+                }
             }
         }
 
@@ -51,24 +54,44 @@ namespace Stimulsoft.Report
         {
             var builder = new PdfDocumentBuilder();
             var font = builder.AddTrueTypeFont(File.ReadAllBytes(FindFontFile()));
-            PdfPageBuilder page = null;
-            var y = 0d;
+            var page = builder.AddPage(PageSize.A4);
+            var y = page.PageSize.Height - Margin;
             foreach (var line in _lines)
             {
-                if (page == null || y < Margin)
-                {
-                    page = builder.AddPage(PageSize.A4);
-                    y = page.PageSize.Height - Margin;
-                }
                 var text = StiOptions.Export.Pdf.ConvertDigitsToArabic
                     ? new string(line.Select(c => c >= '0' && c <= '9' ? (char)('\u0660' + c - '0') : c).ToArray())
                     : line;
-                if (text.Trim().Length > 0)
-                    page.AddText(text, FontSize, new PdfPoint(Margin, y), font);
-                y -= LineHeight;
+                foreach (var part in Wrap(page, font, text))
+                {
+                    if (y < Margin)
+                    {
+                        page = builder.AddPage(PageSize.A4);
+                        y = page.PageSize.Height - Margin;
+                    }
+                    if (part.Trim().Length > 0)
+                        page.AddText(part, FontSize, new PdfPoint(Margin, y), font);
+                    y -= LineHeight;
+                }
             }
             var bytes = builder.Build();
             stream.Write(bytes, 0, bytes.Length);
+        }
+
+        private static IEnumerable<string> Wrap(PdfPageBuilder page, PdfDocumentBuilder.AddedFont font, string line)
+        {
+            var width = page.PageSize.Width - 2 * Margin;
+            var current = string.Empty;
+            foreach (var word in line.Split(' '))
+            {
+                var next = current.Length == 0 ? word : current + " " + word;
+                if (current.Length > 0 && page.MeasureText(next, FontSize, new PdfPoint(0, 0), font).Last().EndBaseLine.X > width)
+                {
+                    yield return current;
+                    next = word;
+                }
+                current = next;
+            }
+            yield return current;
         }
 
         private static string FindFontFile()

@@ -54,9 +54,14 @@ public class PrintTests : IDisposable
     }
 
     [Fact]
-    public async Task A_printed_statement_holds_its_rows()
+    public async Task A_printed_statement_holds_its_rows_with_sales_on_the_debtor_side()
     {
         await _service.Invoice(2, new DateTime(2026, 3, 1), (ProductId, 3, 100, 0, 0));
+        await _service.PostJson("/Invoice/Receive", new
+        {
+            IsRecieve = true, Date = new DateTime(2026, 3, 2), UserId = CompanyPersonId, PersonId = CustomerId, Comment = "received",
+            Payments = new[] { new { Type = 20, SubType = CashFund, Amount = 100, Comment = "" } }
+        });
 
         var text = await PdfText(await _service.CreateClient().PostAsJsonAsync("/Print/SuratHesabShakhs", new
         {
@@ -66,6 +71,8 @@ public class PrintTests : IDisposable
         Assert.Contains("صورتحساب شخص", text);
         Assert.Contains("مانده از قبل", text);
         Assert.Contains("Sara Karimi", text);
+        Assert.Contains("بدهکار: (300)بستانکار: تشخیص:", text);
+        Assert.Contains("بدهکار: بستانکار: 100تشخیص:", text);
     }
 
     [Fact]
@@ -89,7 +96,7 @@ public class PrintTests : IDisposable
     public async Task The_html_statement_fills_a_row_per_statement_line()
     {
         _service.Seed(new HtmlPrint { Id = 2, Body = "<h1>[سربرگ]</h1><table>[ردیف_صورت]</table>balance [مانده]" },
-            new HtmlPrintRow { ParentId = 2, Name = "SuratRow", Body = "<tr>[ردیف] [شرح] [مانده] [تشخیص]</tr>" });
+            new HtmlPrintRow { ParentId = 2, Name = "SuratRow", Body = "<tr>[ردیف] [شرح] [بدهکار]|[بستانکار] [مانده] [تشخیص]</tr>" });
         await _service.Invoice(2, new DateTime(2026, 3, 1), (ProductId, 3, 100, 0, 0));
 
         var html = await (await _service.CreateClient().PostAsJsonAsync("/Print/SuratHesabShakhsHtml", new
@@ -97,9 +104,9 @@ public class PrintTests : IDisposable
             PersonId = CustomerId, FromDate = new DateTime(2026, 3, 1), ToDate = new DateTime(2026, 3, 31)
         })).Content.ReadAsStringAsync();
 
-        Assert.Contains("<tr>1 مانده از قبل 0.0 </tr>", html);
-        Assert.Contains("<tr>2 انتقال به حساب Sara Karimi 300 بد</tr>", html);
-        Assert.Contains("balance 300", html);
+        Assert.Contains("<tr>1 مانده از قبل |0.0 0.0 </tr>", html);
+        Assert.Contains("<tr>2 انتقال از حساب Sara Karimi (300)| (300) بد</tr>", html);
+        Assert.Contains("balance (300)", html);
     }
 
     [Fact]

@@ -100,7 +100,7 @@ public class ReportTests : IDisposable
     [InlineData(true, false, 5)]
     [InlineData(false, true, 4)]
     [InlineData(true, true, 6)]
-    public async Task A_statement_opens_with_the_earlier_balance_and_ends_at_the_persons_balance(bool showDetails, bool showSummery, int rows)
+    public async Task A_statement_opens_with_the_earlier_balance_and_ends_at_the_persons_negated_balance(bool showDetails, bool showSummery, int rows)
     {
         var statement = (await _service.PostJson("/Report/GetSuratHesabShakhs", new
         {
@@ -109,9 +109,11 @@ public class ReportTests : IDisposable
         var balance = (decimal)await _service.GetJson($"/Person/Balance?Id={CustomerId}");
 
         Assert.Equal(rows, statement.Count);
-        Assert.Equal((-2, "مانده از قبل", "(500)"), ((int)statement[0]["id"], (string)statement[0]["description"], (string)statement[0]["sum"]));
-        Assert.Equal(balance.ToRialMoneyString(), (string)statement[^1]["sum"]);
+        Assert.Equal((-2, "مانده از قبل", "500"), ((int)statement[0]["id"], (string)statement[0]["description"], (string)statement[0]["sum"]));
+        Assert.Equal((-balance).ToRialMoneyString(), (string)statement[^1]["sum"]);
         Assert.Equal("بس", (string)statement[^1]["sumSign"]);
+        Assert.Equal(("(440)", ""), ((string)statement[1]["credit"], (string)statement[1]["debit"]));
+        Assert.Equal(("", "300"), ((string)statement[^1]["credit"], (string)statement[^1]["debit"]));
         if (showSummery && !showDetails)
             Assert.Equal((0, "1 سطر (4 قلم) - 440 ریال"), ((int)statement[1]["id"], (string)statement[1]["description"]));
         if (showDetails)

@@ -47,8 +47,8 @@ public class UpdateMiddleware
             Process[] processCollection = Process.GetProcessesByName("VelviMex.Updater");
             if (processCollection.Length == 0 && File.Exists(webServiceFile))
             {
-                ProcessStartInfo process = new ProcessStartInfo(_hostingEnvironment.ContentRootPath +
-                                                                 "Updating\\Updater\\VelviMex.Updater.exe");
+                ProcessStartInfo process = new ProcessStartInfo(Path.Combine(_hostingEnvironment.ContentRootPath,
+                                                                 "Updating\\Updater\\VelviMex.Updater.exe"));
                 process.UseShellExecute = true;
                 Process.Start(process);
                 _lifeTime.StopApplication();
@@ -76,8 +76,8 @@ public class UpdateMiddleware
                 using WebClient client = new WebClient();
                 client.DownloadFile(urlOfWebService, webServiceTempFile);
                 File.Move(webServiceTempFile, webServiceFile);
-                ProcessStartInfo process = new ProcessStartInfo(_hostingEnvironment.ContentRootPath +
-                                                                 "Updating\\Updater\\VelviMex.Updater.exe");
+                ProcessStartInfo process = new ProcessStartInfo(Path.Combine(_hostingEnvironment.ContentRootPath,
+                                                                 "Updating\\Updater\\VelviMex.Updater.exe"));
                 process.UseShellExecute = true;
                 Process.Start(process);
                 httpContext.Response.StatusCode = 426;
