@@ -82,14 +82,14 @@ public class PrintTests : IDisposable
             new HtmlPrintRow { ParentId = 1, Name = "aghlamRow", Body = "<tr>[نام_کالا] [تعداد] [قیمت_واحد] [تخفیف] [قیمت_کل]</tr>" },
             new HtmlPrintRow { ParentId = 1, Name = "daramadHazineRow", Body = "<i>[شرح] [مبلغ]</i>" },
             new HtmlPrintRow { ParentId = 1, Name = "pardakhthaRow", Body = "<p>[نوع] [مبلغ]</p>" });
-        var id = await _service.Invoice(2, new DateTime(2026, 3, 1), (ProductId, 3, 100, 10, 30));
+        var id = await _service.Invoice(2, new DateTime(2026, 3, 1), (ProductId, 3, 100, 10, 30), (SecondProductId, 2, 50, 10, 0));
 
         var html = await (await _service.CreateClient().PostAsJsonAsync("/Print/HtmlInvoice", new { InvoiceId = id })).Content.ReadAsStringAsync();
 
         Assert.Contains("<h1>فاکتور  1 Sara  Karimi</h1>", html);
         Assert.Contains("<tr>Walnut 3 100 10% (30) (270)</tr>", html);
-        Assert.Contains("<p>دریافت اعتباری 297", html);
-        Assert.Contains("sum 270 tax 27 discount 30 total 297 credit 297", html);
+        Assert.Contains("<p>دریافت اعتباری 407", html);
+        Assert.Contains("sum 370 tax 37 discount 30 total 407 credit 407", html);
     }
 
     [Fact]

@@ -124,6 +124,8 @@ namespace VelviMex.UserInterface.BullshitCodesInJalvatec
 
                 if (ti.AccId == (transaction.TransactionSubType == (int)TransactionSubTypes.Sale || transaction.TransactionSubType == (int)TransactionSubTypes.SaleReturn ? accountService.GetSpecialAccountId(AccountDataTypes.SalesTaxSales) : accountService.GetSpecialAccountId(AccountDataTypes.SalesTaxPurchase)))
                 {
+                    if (this.TaxRow != null)
+                        row.cPRNotes = (decimal.Parse(this.TaxRow.cPRNotes) + Math.Abs(ti.Amount)).ToRialMoneyString();
                     this.TaxRow = row;
                 }
 
