@@ -23,7 +23,7 @@ namespace VelviMex.Data.Repositories
         /// </summary>
         public decimal GetProductQuantity(int departmentId, int productId)
         {
-            var context = new VelviMexContext(_configuration);
+            using var context = new VelviMexContext(_configuration);
             var sqlBasic = context.Set<TransactionItem>().AsQueryable();
             var sqlSaleProp = context.Set<SaleProp>().AsQueryable();
             // Buy and BuyReturn rows are summed together, so returns lower the total only if their
@@ -42,7 +42,7 @@ namespace VelviMex.Data.Repositories
         /// </summary>
         public decimal GetProductQuantity(int productId)
         {
-            var context = new VelviMexContext(_configuration);
+            using var context = new VelviMexContext(_configuration);
             var sqlBasic = context.Set<TransactionItem>().AsQueryable();
             var sqlSaleProp = context.Set<SaleProp>().AsQueryable();
             var watingCount = (from transactionItem in sqlBasic

@@ -28,7 +28,7 @@ namespace VelviMex.Data.Repositories
                     on ti.transId = t.id
                     where count < 0 and ti.PersonId = @ProductId and returned = 0 AND ti.[Type] = 130 
                     order by t.Date desc";
-            var context = new VelviMexContext(_configuration);
+            using var context = new VelviMexContext(_configuration);
             using (var conn = new SqlConnection(context.Database.GetConnectionString()))
             {
                 conn.Open();
@@ -70,7 +70,7 @@ namespace VelviMex.Data.Repositories
                         on ti.transId = t.id
                         where count < 0 and ti.PersonId = @ProductId and t.personid = @PersonId and returned = 0 AND ti.[Type] = 130 
                         order by t.Date desc";
-            var context = new VelviMexContext(_configuration);
+            using var context = new VelviMexContext(_configuration);
             using (var conn = new SqlConnection(context.Database.GetConnectionString()))
             {
                 conn.Open();

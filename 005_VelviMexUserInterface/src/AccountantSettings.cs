@@ -31,7 +31,7 @@ namespace VelviMex.UserInterface
         public AccountantSettings(ISettingService settingService)
         {
             _settingService = settingService;
-            NSSettings.Load(DefaultSavePath(), typeof(AccountantSettings));
+            NSSettings.Load(DefaultSavePath(), typeof(AccountantSettings), this);
         }
 
 
@@ -119,7 +119,7 @@ namespace VelviMex.UserInterface
                 filePath = DefaultSavePath();
             }
 
-            return NSSettings.Load(filePath, typeof(AccountantSettings));
+            return NSSettings.Load(filePath, typeof(AccountantSettings), this);
 
         }
 

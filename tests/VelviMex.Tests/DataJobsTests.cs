@@ -2,6 +2,8 @@ using System.Net;
 using System.Net.Http.Json;
 using VelviMex.Core.Domian;
 using VelviMex.Core.Models.Person;
+using VelviMex.Services.Configuration;
+using VelviMex.UserInterface;
 using Xunit;
 
 namespace VelviMex.Tests;
@@ -118,6 +120,19 @@ public class DataJobsTests : IDisposable
         Assert.StartsWith("https://", (string)index["updateAddress"]);
         Assert.Equal("-وب سرویسVelviMex Trading", (string)version["name"]);
         Assert.Equal("152", (string)version["databaseVersion"]);
+    }
+
+    [Fact]
+    public void Accountant_settings_load_their_file_from_the_application_path()
+    {
+        var folder = Directory.CreateTempSubdirectory().FullName;
+        File.WriteAllText(Path.Combine(folder, "AccountantSettings.xml"), "<settings><setting name=\"POSName\" value=\"Front desk\"/></settings>");
+        _service.Seed(new Setting { Name = "applicationpath", Value = folder });
+
+        var settings = new AccountantSettings(_service.Service<ISettingService>());
+
+        Assert.Equal("Front desk", settings.POSName);
+        Directory.Delete(folder, true);
     }
 
     [Fact]

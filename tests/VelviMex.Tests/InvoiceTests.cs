@@ -50,7 +50,7 @@ public class InvoiceTests : IDisposable
     }
 
     [Fact]
-    public async Task A_pre_invoice_is_staged_apart_from_the_invoices()
+    public async Task A_pre_invoice_is_staged_apart_from_the_invoices_and_numbered_among_the_pre_invoices()
     {
         var response = await _service.PostInvoice(2, new DateTime(2026, 3, 1), true, (ProductId, 2, 100, 0, 0));
         var id = (int)JsonNode.Parse(await response.Content.ReadAsStringAsync())["id"];
@@ -61,6 +61,10 @@ public class InvoiceTests : IDisposable
         Assert.Empty(_service.Rows<Transaction>());
         Assert.Equal("1", _service.Rows<PreTransaction>().Single().ExternalDocNo);
         Assert.Equal(-2m, _service.Rows<PreSaleProp>().Single(x => x.Id == item.detailsId).Count);
+
+        (await _service.PostInvoice(2, new DateTime(2026, 3, 2), true, (ProductId, 1, 100, 0, 0))).EnsureSuccessStatusCode();
+
+        Assert.Equal(new[] { 1, 2 }, _service.Rows<PreTransaction>().OrderBy(x => x.Id).Select(x => x.Number));
     }
 
     [Fact]

@@ -29,7 +29,13 @@ public class PrintTests : IDisposable
     [Fact]
     public async Task A_printed_invoice_holds_the_goods_and_the_customer()
     {
+        _service.Seed(new Person { id = 3, title = "Mr", firstName = "Reza", lastName = "Ahmadi" });
         var id = await _service.Invoice(2, new DateTime(2026, 3, 1), (ProductId, 3, 100, 0, 0), (SecondProductId, 1, 80, 0, 0));
+        using (var context = _service.Context())
+        {
+            context.Set<Transaction>().Find(id).secPersonId = 3;
+            context.SaveChanges();
+        }
 
         var text = await PdfText(await _service.CreateClient().PostAsJsonAsync("/Print/Invoice", new { InvoiceId = id }));
 
@@ -38,6 +44,7 @@ public class PrintTests : IDisposable
         Assert.Contains("Almond", text);
         Assert.Contains("Karimi", text);
         Assert.Contains("VelviMex Trading", text);
+        Assert.Contains("Mr Reza Ahmadi", text);
     }
 
     [Fact]
@@ -78,7 +85,7 @@ public class PrintTests : IDisposable
     [Fact]
     public async Task The_html_invoice_fills_the_stored_template_with_totals_tax_and_discount()
     {
-        _service.Seed(new HtmlPrint { Id = 1, Body = "<h1>[نوع] [شماره] [نام_مشتری]</h1><table>[اقلام]</table>[پرداختها]|[درامدهزینه]|sum [جمع_فاکتور] tax [مالیات] discount [تخفیف_اقلام] total [جمع_کل] credit [اعتباری]" },
+        _service.Seed(new HtmlPrint { Id = 1, Body = "<h1>[نوع] [شماره] [نام_مشتری]</h1><table>[اقلام]</table>[پرداختها]|[درامدهزینه]|sum [جمع_فاکتور] tax [مالیات] discount [تخفیف_اقلام] total [جمع_کل] credit [اعتباری] [مانده_قبل]|[مانده_کل]" },
             new HtmlPrintRow { ParentId = 1, Name = "aghlamRow", Body = "<tr>[نام_کالا] [تعداد] [قیمت_واحد] [تخفیف] [قیمت_کل]</tr>" },
             new HtmlPrintRow { ParentId = 1, Name = "daramadHazineRow", Body = "<i>[شرح] [مبلغ]</i>" },
             new HtmlPrintRow { ParentId = 1, Name = "pardakhthaRow", Body = "<p>[نوع] [مبلغ]</p>" });
@@ -89,7 +96,20 @@ public class PrintTests : IDisposable
         Assert.Contains("<h1>فاکتور  1 Sara  Karimi</h1>", html);
         Assert.Contains("<tr>Walnut 3 100 10% (30) (270)</tr>", html);
         Assert.Contains("<p>دریافت اعتباری 407", html);
-        Assert.Contains("sum 370 tax 37 discount 30 total 407 credit 407", html);
+        Assert.Contains("sum 370 tax 37 discount 30 total 407 credit 407 |کل بدهی: 407", html);
+    }
+
+    [Fact]
+    public async Task The_html_invoice_prints_a_zero_count_line_and_an_invoice_discount_line()
+    {
+        _service.Seed(new HtmlPrint { Id = 1, Body = "<table>[اقلام]</table>" },
+            new HtmlPrintRow { ParentId = 1, Name = "aghlamRow", Body = "<tr>[نام_کالا] [تعداد] [قیمت_خرده_پس_از_تخفیف]</tr>" });
+        var id = await _service.Invoice(2, new DateTime(2026, 3, 1), (ProductId, 0, 100, 0, 0));
+        _service.Seed(new TransactionItem { transId = id, AccId = DiscountAccount, Type = 60, Amount = 10, batch = 200 });
+
+        var response = await _service.CreateClient().PostAsJsonAsync("/Print/HtmlInvoice", new { InvoiceId = id });
+
+        Assert.Equal("<table><tr>Walnut 0 0.0</tr></table>", await response.Content.ReadAsStringAsync());
     }
 
     [Fact]

@@ -1,11 +1,11 @@
 using System;
-using System.Collections.Generic;
+using System.Collections.Concurrent;
 
 namespace VelviMex.Core.Enums
 {
     public class clEnumNames
     {
-        static Dictionary<Enum, EnumName> names = new Dictionary<Enum, EnumName>();
+        static ConcurrentDictionary<Enum, EnumName> names = new ConcurrentDictionary<Enum, EnumName>();
 
         public static string Name(Enum en)
         {
@@ -29,7 +29,7 @@ namespace VelviMex.Core.Enums
             if (eName == null)
                 eName = new EnumName(en.ToString());
 
-            names.Add(en, eName);
+            names.TryAdd(en, eName);
             return eName.GetText(amount);
         }
     }

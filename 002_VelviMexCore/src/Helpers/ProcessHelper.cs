@@ -8,7 +8,7 @@ namespace VelviMex.Core.Helpers
     {
         public static bool RunCMD(string sCMDFile, string sArguments, string workingDir, bool async, out string err)
         {
-            var s_Process = new Process();
+            using var s_Process = new Process();
 
             err = "";
             try

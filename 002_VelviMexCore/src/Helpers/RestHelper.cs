@@ -11,11 +11,11 @@ public static class RestHelper
 {
     public static Response Post<Response, Model>(string url, Model model)
     {
-        var client = new RestClient(url);
+        using var client = new RestClient(url);
         var request = new RestRequest();
         request.AddBody(model);
         var response = client.Execute(request, Method.Post);
-        var result = JsonConvert.DeserializeObject<Response>(response.Content);
+        var result = JsonConvert.DeserializeObject<Response>(response.Content ?? throw response.ErrorException);
         if (result == null)
             result = Activator.CreateInstance<Response>();
         return result;
@@ -23,11 +23,11 @@ public static class RestHelper
 
     public static Tuple<Response, HttpStatusCode> PostWithTuple<Response, Model>(string url, Model model)
     {
-        var client = new RestClient(url);
+        using var client = new RestClient(url);
         var request = new RestRequest();
         request.AddBody(model);
         var response = client.Execute(request, Method.Post);
-        var result = JsonConvert.DeserializeObject<Response>(response.Content);
+        var result = JsonConvert.DeserializeObject<Response>(response.Content ?? throw response.ErrorException);
         if (result == null)
             result = Activator.CreateInstance<Response>();
         return new Tuple<Response, HttpStatusCode>(result, response.StatusCode);
@@ -35,12 +35,13 @@ public static class RestHelper
 
     public static async Task<T> GetAsync<T>(string url, KeyValuePair<string, string>[] queryParams)
     {
-        var client = new RestClient(url);
+        using var client = new RestClient(url);
         var request = new RestRequest();
         foreach (var queryParam in queryParams)
             request.AddQueryParameter(queryParam.Key, queryParam.Value);
 
-        var result = JsonConvert.DeserializeObject<T>((await client.ExecuteAsync(request, Method.Get)).Content);
+        var response = await client.ExecuteAsync(request, Method.Get);
+        var result = JsonConvert.DeserializeObject<T>(response.Content ?? throw response.ErrorException);
         if (result == null)
             result = Activator.CreateInstance<T>();
         return result;
@@ -49,10 +50,11 @@ public static class RestHelper
 
     public static async Task<T> GetAsync<T>(string url)
     {
-        var client = new RestClient(url);
+        using var client = new RestClient(url);
         var request = new RestRequest();
 
-        var result = JsonConvert.DeserializeObject<T>((await client.ExecuteAsync(request, Method.Get)).Content);
+        var response = await client.ExecuteAsync(request, Method.Get);
+        var result = JsonConvert.DeserializeObject<T>(response.Content ?? throw response.ErrorException);
         if (result == null)
             result = Activator.CreateInstance<T>();
         return result;
@@ -60,10 +62,10 @@ public static class RestHelper
 
     public static T Get<T>(string url)
     {
-        var client = new RestClient(url);
+        using var client = new RestClient(url);
         var request = new RestRequest();
         var response = client.Execute(request, Method.Get);
-        var result = JsonConvert.DeserializeObject<T>(response.Content);
+        var result = JsonConvert.DeserializeObject<T>(response.Content ?? throw response.ErrorException);
         if (result == null)
             result = Activator.CreateInstance<T>();
         return result;
@@ -71,11 +73,11 @@ public static class RestHelper
 
     public static async Task<Tuple<T, HttpStatusCode>> GetWithTupleAsync<T>(string url)
     {
-        var client = new RestClient(url);
+        using var client = new RestClient(url);
         var request = new RestRequest();
 
         var response = await client.ExecuteAsync(request, Method.Get);
-        var result = JsonConvert.DeserializeObject<T>(response.Content);
+        var result = JsonConvert.DeserializeObject<T>(response.Content ?? throw response.ErrorException);
         if (result == null)
             result = Activator.CreateInstance<T>();
         return new Tuple<T, HttpStatusCode>(result, response.StatusCode);
@@ -83,13 +85,13 @@ public static class RestHelper
 
     public static async Task<Tuple<T, HttpStatusCode>> GetWithTupleAsync<T>(string url, KeyValuePair<string, string>[] queryParams)
     {
-        var client = new RestClient(url);
+        using var client = new RestClient(url);
         var request = new RestRequest();
         foreach (var queryParam in queryParams)
             request.AddQueryParameter(queryParam.Key, queryParam.Value);
 
         var response = await client.ExecuteAsync(request, Method.Get);
-        var result = JsonConvert.DeserializeObject<T>(response.Content);
+        var result = JsonConvert.DeserializeObject<T>(response.Content ?? throw response.ErrorException);
         if (result == null)
             result = Activator.CreateInstance<T>();
         return new Tuple<T, HttpStatusCode>(result, response.StatusCode);

@@ -67,7 +67,7 @@ namespace VelviMex.Services.Accounts
             var temps = (from x in _accountRepository.AsQueryable()
                          where x.DataType == (int)dataType &&
                                x.AccAccountType == (int)accAccountTypes
-                         orderby x.number descending
+                         orderby x.number.Length descending, x.number descending
                          select x
                               ).First();
 

@@ -178,13 +178,13 @@ namespace VelviMex.Services.Invoices
         #region Prefactor
 
         /// <summary>
-        /// Pro-forma version of Insert: the document number comes from the pro-forma table, but
-        /// Number is taken from GetLastNumber over the transaction table.
+        /// Pro-forma version of Insert: the document number and Number both come from the pro-forma
+        /// table.
         /// </summary>
         public int InsertPre(PreTransaction transaction, List<PreTransactionItem> transactionItems, List<PreSaleProp> saleProps)
         {
             transaction.ExternalDocNo = GetPreLastExternalDocNo(transaction.TransactionType, transaction.TransactionSubType).ToString();
-            transaction.Number = GetLastNumber();
+            transaction.Number = GetPreLastNumber();
 
             _preTransactionRepository.Insert(transaction);
             _preTransactionRepository.SaveChanges();

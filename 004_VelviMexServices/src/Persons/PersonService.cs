@@ -55,9 +55,8 @@ namespace VelviMex.Services.Persons
         {
             if (person == null)
                 return "";
-            // A null company makes the comparison false, so such a person takes the company
-            // branch.
-            if (person.company?.Trim() == "")
+            // A null company reads as no company.
+            if (string.IsNullOrWhiteSpace(person.company))
             {
                 return person.firstName + " " + person.lastName;
             }
@@ -73,8 +72,7 @@ namespace VelviMex.Services.Persons
         {
             if (person == null)
                 return "";
-            // Unlike GetCompanyOrName there is no null guard here, so a null company throws.
-            if (person.company.Trim() == "")
+            if (string.IsNullOrWhiteSpace(person.company))
             {
                 return GetNameWTitle(person);
             }

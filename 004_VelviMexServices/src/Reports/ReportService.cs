@@ -449,10 +449,9 @@ namespace VelviMex.Services.Reports
                         if (transactionItem == null)
                             continue;
                         var trans = _transactionRepository.GetById(transactionItem.transId);
-                        // trans is used here before the null check below, so a missing transaction
-                        // throws out of the whole report rather than falling through to the else
+                        // A missing transaction leaves person null and falls through to the else
                         // branch.
-                        var person = _personRepository.GetById(trans.PersonId);
+                        var person = trans == null ? null : _personRepository.GetById(trans.PersonId);
                         var account = _accountRepository.GetById(transactionItem.AccId);
                         // Type 30 items get a transfer description from the sign of the debit:
                         // below zero reads as "transfer from", otherwise "transfer to". Any other

@@ -37,8 +37,8 @@ namespace VelviMex.Services.SqlServer
                 }
                 else
                 {
-                    string?[]? instances = (string[])Registry.LocalMachine.OpenSubKey(@"SOFTWARE\Microsoft\Microsoft SQL Server")
-                        .GetValue("InstalledInstances");
+                    using var key = Registry.LocalMachine.OpenSubKey(@"SOFTWARE\Microsoft\Microsoft SQL Server");
+                    string?[]? instances = (string[])key.GetValue("InstalledInstances");
 
                     if (instances.Length > 0)
                     {
@@ -88,7 +88,14 @@ namespace VelviMex.Services.SqlServer
             {
                 foreach (DataRow db in databases.Rows)
                 {
-                    DataTable data = ExecuteQuery(connectionString.Replace("master", db[0].ToString()), "select top(1) companyname from dbcompany ");
+                    DataTable data = null;
+                    try
+                    {
+                        data = ExecuteQuery(connectionString.Replace("master", db[0].ToString()), "select top(1) companyname from dbcompany ");
+                    }
+                    catch (System.Exception)
+                    {
+                    }
                     string companyName = "نا مشخص";
                     if (data != null && data.Rows.Count > 0)
                     {

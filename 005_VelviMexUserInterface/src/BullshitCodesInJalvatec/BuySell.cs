@@ -138,7 +138,7 @@ namespace VelviMex.UserInterface.BullshitCodesInJalvatec
             , Account account, Department department, SaleProp saleProp, bool addTax)
         {
             TransactionItemRow row;
-            if (ti.Type == (int)TransactionItemTypes.Sale || ti.Type == (int)TransactionItemTypes.Discount)
+            if (saleProp != null && (ti.Type == (int)TransactionItemTypes.Sale || ti.Type == (int)TransactionItemTypes.Discount))
             {
                 decimal discountPercent = 0;
                 if (saleProp.UnitPrice == 0 || saleProp.Count == 0 || saleProp.Discount == 0)
@@ -180,9 +180,9 @@ namespace VelviMex.UserInterface.BullshitCodesInJalvatec
                     cPRCAshValue1 = saleProp.UnitPrice.ToString(Converter.NumberFormat),
                     cPRCashValue2 = kharde,
                     cPRDiscount = cPRDiscount,
-                    CPRPriceAfterDiscount = productService.UnitPriceBigAndSmall(product.ConvertionRatio, ti.Amount / saleProp.Count, product.BigUnit, saleProp.Count),
-                    CPRPriceAfterDiscount2 = (ti.Amount / saleProp.Count).ToString(Converter.NumberFormat),
-                    CPRPriceAfterDiscount3 = product.ConvertionRatio == 1 ? string.Empty : ((ti.Amount * product.ConvertionRatio) / saleProp.Count).ToString(Converter.NumberFormat),
+                    CPRPriceAfterDiscount = productService.UnitPriceBigAndSmall(product.ConvertionRatio, saleProp.Count == 0 ? 0 : ti.Amount / saleProp.Count, product.BigUnit, saleProp.Count),
+                    CPRPriceAfterDiscount2 = (saleProp.Count == 0 ? 0 : ti.Amount / saleProp.Count).ToString(Converter.NumberFormat),
+                    CPRPriceAfterDiscount3 = product.ConvertionRatio == 1 ? string.Empty : (saleProp.Count == 0 ? 0 : (ti.Amount * product.ConvertionRatio) / saleProp.Count).ToString(Converter.NumberFormat),
                     cPRStore = account.Name,
                     cPRDepartment = department?.Name,
                     cPRProperties = string.Empty,

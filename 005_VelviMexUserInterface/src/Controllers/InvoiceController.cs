@@ -76,7 +76,7 @@ namespace VelviMex.UserInterface.Controllers
         {
             //Validation
             #region Validation
-            if (!model.Order.isPre && !model.Payments.Any())
+            if (model.Order != null && !model.Order.isPre && !model.Payments.Any())
                 return BadRequest();
 
 

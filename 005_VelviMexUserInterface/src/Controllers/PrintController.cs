@@ -113,7 +113,7 @@ public class PrintController : Controller
     [ResponseCache(NoStore = true, Duration = 0)]
     [Route("/Print/SuratHesabShakhs")]
     [HttpPost]
-    public FileResult SuratHesabShakhs([FromBody] ReportGetSuratHesabShakhsViewModel model)
+    public ActionResult SuratHesabShakhs([FromBody] ReportGetSuratHesabShakhsViewModel model)
     {
         List<SuratHesabShakhsModel> data = _reportService.GetSuratHesabShakhs(model.PersonId,
             model.FromDate,
@@ -262,8 +262,9 @@ public class PrintController : Controller
                 table2.Rows.Add(dr);
             }
         }
-        catch (Exception)
+        catch (Exception e)
         {
+            return Problem(e.Message);
         }
 
         report.RegData("جزییات", table1);
@@ -313,6 +314,11 @@ public class PrintController : Controller
         if (model.isPre)
         {
             preTransaction = _invoiceService.GetPreTransaction(model.InvoiceId);
+            if (preTransaction == null)
+            {
+                return NotFound();
+            }
+
             items_pre = _invoiceService.GetItemsOfPreTransaction(model.InvoiceId);
         }
         else
@@ -621,8 +627,9 @@ public class PrintController : Controller
 
             dataTablePrinterInfo.Rows.Add(row);
         }
-        catch (Exception)
+        catch (Exception e)
         {
+            return Problem(e.Message);
         }
 
         report.RegData("اقلام", buySell.DataTablePersian);
@@ -669,7 +676,7 @@ public class PrintController : Controller
             model.printId = 1;
         }
 
-        var html = _htmlPrintService.Get(model.printId.Value).Body;
+        var html = _htmlPrintService.Get(model.printId.Value)?.Body;
 
         if (html == null)
         {
@@ -677,11 +684,11 @@ public class PrintController : Controller
         }
 
         var htmlRows = _htmlPrintService.GetRows(model.printId.Value);
-        var aghlamRow = htmlRows.Where(x => x.Name.Trim().ToLower() == "aghlamRow".ToLower()).FirstOrDefault().Body;
+        var aghlamRow = htmlRows.Where(x => x.Name.Trim().ToLower() == "aghlamRow".ToLower()).FirstOrDefault()?.Body ?? string.Empty;
         var daramadHazineRow = htmlRows.Where(x => x.Name.Trim().ToLower() == "daramadHazineRow".ToLower())
-            .FirstOrDefault().Body;
+            .FirstOrDefault()?.Body ?? string.Empty;
         var pardakhthaRow = htmlRows.Where(x => x.Name.Trim().ToLower() == "pardakhthaRow".ToLower()).FirstOrDefault()
-            .Body;
+            ?.Body ?? string.Empty;
 
         string number = string.Empty;
         Core.Domian.PreTransaction preTransaction = null;
@@ -691,6 +698,11 @@ public class PrintController : Controller
         if (model.isPre)
         {
             preTransaction = _invoiceService.GetPreTransaction(model.InvoiceId);
+            if (preTransaction == null)
+            {
+                return NotFound();
+            }
+
             items_pre = _invoiceService.GetItemsOfPreTransaction(model.InvoiceId);
         }
         else
@@ -931,6 +943,10 @@ public class PrintController : Controller
             html = html.Replace("[مانده_قبل]",
                 fb + ": " + Converter.ToRialMoneyString(Math.Abs(real_balance)));
         }
+        else
+        {
+            html = html.Replace("[مانده_قبل]", string.Empty);
+        }
 
         fb = balance > decimal.Zero ? "کل بدهی" :
             balance < decimal.Zero ? "کل طلب" : string.Empty;
@@ -938,6 +954,10 @@ public class PrintController : Controller
         {
             html = html.Replace("[مانده_کل]",
                 fb + ": " + Converter.ToRialMoneyString(Math.Abs(balance)));
+        }
+        else
+        {
+            html = html.Replace("[مانده_کل]", string.Empty);
         }
 
         var rowData = string.Empty;
@@ -1011,7 +1031,7 @@ public class PrintController : Controller
             model.PrintId = 2;
         }
 
-        var html = _htmlPrintService.Get(model.PrintId.Value).Body;
+        var html = _htmlPrintService.Get(model.PrintId.Value)?.Body;
 
         if (html == null)
         {
@@ -1019,14 +1039,14 @@ public class PrintController : Controller
         }
 
         var htmlRows = _htmlPrintService.GetRows(model.PrintId.Value);
-        var suratRows = htmlRows.Where(x => x.Name == "SuratRow").FirstOrDefault().Body;
+        var suratRows = htmlRows.Where(x => x.Name == "SuratRow").FirstOrDefault()?.Body ?? string.Empty;
 
         List<SuratHesabShakhsModel> data = _reportService.GetSuratHesabShakhs(model.PersonId,
             model.FromDate,
             model.ToDate,
             model.ShowDetails,
             model.ShowSummery,
-            0);
+            model.BranchId);
         string path = _appSettings.ReportPath;
         if (data == null || !data.Any()) return Content(string.Empty);
 
