@@ -27,7 +27,7 @@ internal class ServiceFactory : WebApplicationFactory<Program>
         _environment = environment;
         _settings = settings ?? new Dictionary<string, string>();
         _settings["ConnectionStrings:DefaultConnection"] = $"Server=.;Database={_database};Integrated Security=True;TrustServerCertificate=True;";
-        _settings.TryAdd("AppSettings:ReportPath", Path.Combine(FindRepositoryRoot(), "005_VelviMexUserInterface", "Reports") + "/");
+        _settings.TryAdd("AppSettings:ReportPath", Path.Combine(FindRepositoryRoot(), "src", "VelviMex.UserInterface", "Reports") + "/");
     }
 
     public static string FindRepositoryRoot()
