@@ -1,5 +1,6 @@
 using System.Data;
 using System.Net;
+using VelviMex.Core.Enums;
 using VelviMex.Core.Helpers;
 using VelviMex.Core.Models.Reports;
 using VelviMex.Services.Accounts;
