@@ -69,7 +69,7 @@ namespace VelviMex.Data.Repositories
         public List<HesabBankModel> GetHesabBank(DateTime date)
         {
             using var context = new VelviMexContext(_configuration);
-            var banks = context.Set<Account>().Where(x => x.DataType == 2).OrderBy(x => x.id).ToList();
+            var banks = context.Set<Account>().Where(x => x.DataType == (int)AccountDataTypes.Bank).OrderBy(x => x.id).ToList();
             var balances = Balances(context, banks.Select(x => x.id).ToList(), date);
             return banks.Select(x => new HesabBankModel
             {
@@ -83,7 +83,7 @@ namespace VelviMex.Data.Repositories
         public List<HesabNaghdiModel> GetHesabNaghdi(DateTime date, int debitOrCredit)
         {
             using var context = new VelviMexContext(_configuration);
-            var funds = context.Set<Account>().Where(x => x.DataType == 1 && x.ParentId == 34 && x.AccAccountType == 1).OrderBy(x => x.id).ToList();
+            var funds = context.Set<Account>().Where(x => x.DataType == (int)AccountDataTypes.Cash && x.ParentId == 34 && x.AccAccountType == (int)AccAccountTypes.Cash).OrderBy(x => x.id).ToList();
             var balances = Balances(context, funds.Select(x => x.id).ToList(), date);
             return funds.Where(x => Keep(balances.GetValueOrDefault(x.id), debitOrCredit)).Select(x => new HesabNaghdiModel
             {
@@ -184,7 +184,7 @@ namespace VelviMex.Data.Repositories
             foreach (var (item, transaction) in rows.Select(x => (x.Item, x.Transaction)))
             {
                 balance += item.Amount;
-                var isInvoice = transaction.TransactionType == (int)TransactionTypes.Sale && transaction.TransactionSubType >= 5 && transaction.TransactionSubType <= 8;
+                var isInvoice = transaction.TransactionType == (int)TransactionTypes.Sale && transaction.TransactionSubType >= (int)TransactionSubTypes.Purchase && transaction.TransactionSubType <= (int)TransactionSubTypes.SaleReturn;
                 var summary = Row(0, -item.Amount, balance, transaction);
                 summary.unitprice = goods[transaction.Id].Count().ToString();
                 summary.count = Number(goods[transaction.Id].Sum(x => x.Count));

@@ -45,7 +45,7 @@ namespace VelviMex.Services.Accounts
 
         public List<Account> GetAllIncomeExpense()
         {
-            return (from x in _accountRepository.AsQueryable() where x.AccAccountType == (int)AccAccountTypes.IncomeExpense && x.DataType != 0 select x).ToList();     
+            return (from x in _accountRepository.AsQueryable() where x.AccAccountType == (int)AccAccountTypes.IncomeExpense && x.DataType != (int)AccountDataTypes.Group select x).ToList();     
         }
 
         public int GetSpecialAccountId(AccountDataTypes dataType)

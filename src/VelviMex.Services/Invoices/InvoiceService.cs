@@ -4,6 +4,7 @@ using System.Linq;
 using VelviMex.Core.Domian;
 using VelviMex.Data.Repositories;
 using VelviMex.Services.OnAccountDetails;
+using VelviMex.Core.Enums;
 
 namespace VelviMex.Services.Invoices
 {
@@ -64,7 +65,7 @@ namespace VelviMex.Services.Invoices
         public int GetLastNumber()
         {
             var result = _transactionRepository.AsQueryable()
-                .Where(transaction => transaction.TransactionType != 0)
+                .Where(transaction => transaction.TransactionType != (int)TransactionTypes.Other)
                 .OrderByDescending(transaction => transaction.Id)
                 .Select(transaction => transaction.Number)
                 .FirstOrDefault();
@@ -154,8 +155,8 @@ namespace VelviMex.Services.Invoices
                 x.PersonId == PersonId && 
                 x.Date >= FromDate && 
                 x.Date <= ToDate.AddDays(1) && 
-                x.TransactionType == 6 && 
-                (x.TransactionSubType == 5 || x.TransactionSubType == 6 || x.TransactionSubType == 7 || x.TransactionSubType == 8) &&
+                x.TransactionType == (int)TransactionTypes.Sale && 
+                (x.TransactionSubType == (int)TransactionSubTypes.Purchase || x.TransactionSubType == (int)TransactionSubTypes.Sale || x.TransactionSubType == (int)TransactionSubTypes.PurchaseReturn || x.TransactionSubType == (int)TransactionSubTypes.SaleReturn) &&
                 (BranchId == 0 || x.BranchId == BranchId)).ToList();
         }
 
@@ -228,7 +229,7 @@ namespace VelviMex.Services.Invoices
         public int GetPreLastNumber()
         {
             var result = _preTransactionRepository.AsQueryable()
-                .Where(transaction => transaction.TransactionType != 0)
+                .Where(transaction => transaction.TransactionType != (int)TransactionTypes.Other)
                 .OrderByDescending(transaction => transaction.Id)
                 .Select(transaction => transaction.Number)
                 .FirstOrDefault();
@@ -285,7 +286,7 @@ namespace VelviMex.Services.Invoices
             decimal SumOnAccount = 0;
             foreach (var item in transactionsItems)
             {
-                if (item.Type == 30 && item.PersonId == invoice.PersonId)
+                if (item.Type == (int)TransactionItemTypes.OnAccount && item.PersonId == invoice.PersonId)
                 {
                     SumOnAccount += item.Amount;
                 }
@@ -304,7 +305,7 @@ namespace VelviMex.Services.Invoices
             decimal SumOnAccount = 0;
             foreach (var item in transactionsItems)
             {
-                if (item.Type == 30 && item.PersonId == invoice.PersonId)
+                if (item.Type == (int)TransactionItemTypes.OnAccount && item.PersonId == invoice.PersonId)
                 {
                     SumOnAccount += item.Amount;
                 }

@@ -1,5 +1,6 @@
 using VelviMex.Core.Domian;
 using VelviMex.Data.Repositories;
+using VelviMex.Core.Enums;
 
 namespace VelviMex.Services.Payments
 {
@@ -25,13 +26,13 @@ namespace VelviMex.Services.Payments
 
         public IList<Account> GetAllBanks()
         {
-            return _accountRepository.AsQueryable().Where(x => x.DataType == 2).ToList();
+            return _accountRepository.AsQueryable().Where(x => x.DataType == (int)AccountDataTypes.Bank).ToList();
         }
         public IList<Account> GetAllFinancialFunds()
         {
             // Cash funds must meet all three conditions: DataType 1, parent account 34 and account
             // type 1.
-            return _accountRepository.AsQueryable().Where(x => x.DataType == 1 && x.ParentId == 34 && x.AccAccountType==1).ToList();
+            return _accountRepository.AsQueryable().Where(x => x.DataType == (int)AccountDataTypes.Cash && x.ParentId == 34 && x.AccAccountType == (int)AccAccountTypes.Cash).ToList();
         }
         #endregion
     }

@@ -292,25 +292,25 @@ namespace VelviMex.Services.Reports
                         var checkPayItem = _checkPayRepository.GetById(transactionItem.detailsId);
                         StringBuilder details = new StringBuilder();
                         details.AppendFormat("شماره {0} ", checkPayItem.CheckNo);
-                        // For paid checks, amount and due date appear only at status 1 or 2. Any
+                        // For paid checks, amount and due date appear only when paid or cashed. Any
                         // other status prints the check number alone. The amount is negated
                         // because payment lines are stored negative.
-                        if (checkPayItem.Status == 1 || checkPayItem.Status == 2)
+                        if (checkPayItem.Status == (int)CheckPayStatus.Paid || checkPayItem.Status == (int)CheckPayStatus.Cashed)
                         {
                             details.AppendFormat("به مبلغ: {0} ", -transactionItem.Amount);
                         }
-                        if (checkPayItem.Status == 1 || checkPayItem.Status == 2)
+                        if (checkPayItem.Status == (int)CheckPayStatus.Paid || checkPayItem.Status == (int)CheckPayStatus.Cashed)
                             details.AppendFormat("سررسید: {0} ", DateTimeHelper.ConvertMiladiToShamsi(checkPayItem.DueDate));
                         return details.ToString();
                     case TransactionItemTypes.CheckPayReceiveBack:
                         var checkPayItem2 = _checkPayRepository.GetById(transactionItem.detailsId);
                         StringBuilder details2 = new StringBuilder();
                         details2.AppendFormat("شماره {0} ", checkPayItem2.CheckNo);
-                        if (checkPayItem2.Status == 1 || checkPayItem2.Status == 2)
+                        if (checkPayItem2.Status == (int)CheckPayStatus.Paid || checkPayItem2.Status == (int)CheckPayStatus.Cashed)
                         {
                             details2.AppendFormat("به مبلغ: {0} ", -transactionItem.Amount);
                         }
-                        if (checkPayItem2.Status == 1 || checkPayItem2.Status == 2)
+                        if (checkPayItem2.Status == (int)CheckPayStatus.Paid || checkPayItem2.Status == (int)CheckPayStatus.Cashed)
                             details2.AppendFormat("سررسید: {0} ", DateTimeHelper.ConvertMiladiToShamsi(checkPayItem2.DueDate));
                         return details2.ToString();
                     case TransactionItemTypes.CheckRec:
@@ -338,11 +338,11 @@ namespace VelviMex.Services.Reports
                         var checkPayItem3 = _checkPayRepository.GetById(transactionItem.detailsId);
                         StringBuilder checkPayItem3SB = new StringBuilder();
                         checkPayItem3SB.AppendFormat("شماره {0} ", checkPayItem3.CheckNo);
-                        if (checkPayItem3.Status == 1 || checkPayItem3.Status == 2)
+                        if (checkPayItem3.Status == (int)CheckPayStatus.Paid || checkPayItem3.Status == (int)CheckPayStatus.Cashed)
                         {
                             checkPayItem3SB.AppendFormat("به مبلغ: {0} ", Converter.ToRialMoneyString(-transactionItem.Amount));
                         }
-                        if (checkPayItem3.Status == 1 || checkPayItem3.Status == 2)
+                        if (checkPayItem3.Status == (int)CheckPayStatus.Paid || checkPayItem3.Status == (int)CheckPayStatus.Cashed)
                             checkPayItem3SB.AppendFormat("سررسید: {0} ", DateTimeHelper.ConvertMiladiToShamsi(checkPayItem3.DueDate));
                         return checkPayItem3SB.ToString();
                     case TransactionItemTypes.CheckRecCash:
@@ -457,7 +457,7 @@ namespace VelviMex.Services.Reports
                         // below zero reads as "transfer from", otherwise "transfer to". Any other
                         // type, or a missing transaction or person, gets the action and detail
                         // text instead.
-                        if (transactionItem.Type == 30 && trans != null && person != null)
+                        if (transactionItem.Type == (int)TransactionItemTypes.OnAccount && trans != null && person != null)
                         {
                             if (Convert.ToDecimal(item.debit) < 0)
                                 item.description = "انتقال از حساب " + person.firstName + " " + person.lastName;

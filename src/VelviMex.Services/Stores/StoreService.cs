@@ -1,5 +1,6 @@
 using VelviMex.Core.Domian;
 using VelviMex.Data.Repositories;
+using VelviMex.Core.Enums;
 
 namespace VelviMex.Services.Stores
 {
@@ -15,7 +16,7 @@ namespace VelviMex.Services.Stores
         public List<Account> GetAllStores()
         {
             return _accountRepository.AsQueryable()
-                .Where(x => x.ParentId == 94 && x.AccAccountType == 15).ToList();
+                .Where(x => x.ParentId == 94 && x.AccAccountType == (int)AccAccountTypes.Store).ToList();
         }
 
     }

@@ -5,6 +5,7 @@ using VelviMex.Services.IncomeExpense;
 using VelviMex.UserInterface.Factories;
 using VelviMex.UserInterface.ViewModels.IncomeExpense;
 using Microsoft.AspNetCore.Mvc;
+using VelviMex.Core.Enums;
 
 namespace VelviMex.UserInterface.Controllers
 {
@@ -34,7 +35,7 @@ namespace VelviMex.UserInterface.Controllers
             if (account == null)
                 return false;
 
-            if (account.DataType != 7 || account.AccAccountType != 7)
+            if (account.DataType != (int)AccountDataTypes.EarnedFee || account.AccAccountType != (int)AccAccountTypes.IncomeExpense)
                 return false;
 
             return true;

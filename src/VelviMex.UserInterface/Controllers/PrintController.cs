@@ -155,11 +155,11 @@ public class PrintController : Controller
             {
                 foreach (var contact in contacts)
                 {
-                    if (contact.type == 12)
+                    if (contact.type == (int)ContactType.TelWork)
                     {
                         phone_tell += contact.contactValue + " ";
                     }
-                    else if (contact.type == 72)
+                    else if (contact.type == (int)ContactType.AddressWork)
                     {
                         address += contact.contactValue + "---";
                     }
@@ -452,30 +452,30 @@ public class PrintController : Controller
         decimal oac = decimal.Zero;
         foreach (var item in items)
         {
-            if (item.Type == 20)
+            if (item.Type == (int)TransactionItemTypes.Cash)
             {
                 cash += item.Amount;
             }
-            else if (item.Type == 40 ||
-                     item.Type == 55 ||
-                     item.Type == 50 ||
-                     item.Type == 52 ||
-                     item.Type == 55)
+            else if (item.Type == (int)TransactionItemTypes.CheckPay ||
+                     item.Type == (int)TransactionItemTypes.CheckRecRecBack ||
+                     item.Type == (int)TransactionItemTypes.CheckRec ||
+                     item.Type == (int)TransactionItemTypes.CheckRecPay ||
+                     item.Type == (int)TransactionItemTypes.CheckRecRecBack)
             {
                 check += item.Amount;
             }
-            else if (item.Type == 60)
+            else if (item.Type == (int)TransactionItemTypes.Discount)
             {
                 returned += item.Amount;
             }
-            else if (item.Type == 30)
+            else if (item.Type == (int)TransactionItemTypes.OnAccount)
             {
                 oac += item.Amount;
             }
         }
 
         var oayien = items.FindAll(I =>
-                I.Type == 70 && I.batch != 200)
+                I.Type == (int)TransactionItemTypes.IncomeExpense && I.batch != 200)
             .Select(t => new
             {
                 نوع = _reportService.GetActionString(t),
@@ -485,7 +485,7 @@ public class PrintController : Controller
             }).ToList();
         var oayien_sum = oayien.Sum(t => t.مبلغ);
         var discounts = items.FindAll(ti =>
-            ti.Type == 130);
+            ti.Type == (int)TransactionItemTypes.Sale);
         decimal discount = decimal.Zero;
         foreach (var dis in discounts)
         {
@@ -500,17 +500,17 @@ public class PrintController : Controller
         }
 
         var pardakhthaa = items.FindAll(I =>
-                I.Type == 20 ||
-                I.Type == 40 ||
-                I.Type == 43 ||
-                I.Type == 50 ||
-                I.Type == 52 ||
-                I.Type == 55 ||
-                I.Type == 60 ||
-                I.Type == 30 ||
-                I.Type == 110 ||
-                I.Type == 90 ||
-                I.Type == 180
+                I.Type == (int)TransactionItemTypes.Cash ||
+                I.Type == (int)TransactionItemTypes.CheckPay ||
+                I.Type == (int)TransactionItemTypes.CheckPayReceiveBack ||
+                I.Type == (int)TransactionItemTypes.CheckRec ||
+                I.Type == (int)TransactionItemTypes.CheckRecPay ||
+                I.Type == (int)TransactionItemTypes.CheckRecRecBack ||
+                I.Type == (int)TransactionItemTypes.Discount ||
+                I.Type == (int)TransactionItemTypes.OnAccount ||
+                I.Type == (int)TransactionItemTypes.DebitCard ||
+                I.Type == (int)TransactionItemTypes.Deposit ||
+                I.Type == (int)TransactionItemTypes.Bank
         )
             .Select(t => new
             {
@@ -531,19 +531,19 @@ public class PrintController : Controller
         try
         {
             string body = model.isPre ? "پیش فاکتور " : "فاکتور ";
-            if (transaction.TransactionSubType == 5)
+            if (transaction.TransactionSubType == (int)TransactionSubTypes.Purchase)
             {
                 body += "خرید";
             }
-            else if (transaction.TransactionSubType == 6)
+            else if (transaction.TransactionSubType == (int)TransactionSubTypes.Sale)
             {
                 body += "فروش";
             }
-            else if (transaction.TransactionSubType == 7)
+            else if (transaction.TransactionSubType == (int)TransactionSubTypes.PurchaseReturn)
             {
                 body += "بازگشت از خرید";
             }
-            else if (transaction.TransactionSubType == 8)
+            else if (transaction.TransactionSubType == (int)TransactionSubTypes.SaleReturn)
             {
                 body += "بازگشت از فروش";
             }
@@ -795,30 +795,30 @@ public class PrintController : Controller
         decimal oac = decimal.Zero;
         foreach (var item in items)
         {
-            if (item.Type == 20)
+            if (item.Type == (int)TransactionItemTypes.Cash)
             {
                 cash += item.Amount;
             }
-            else if (item.Type == 40 ||
-                     item.Type == 55 ||
-                     item.Type == 50 ||
-                     item.Type == 52 ||
-                     item.Type == 55)
+            else if (item.Type == (int)TransactionItemTypes.CheckPay ||
+                     item.Type == (int)TransactionItemTypes.CheckRecRecBack ||
+                     item.Type == (int)TransactionItemTypes.CheckRec ||
+                     item.Type == (int)TransactionItemTypes.CheckRecPay ||
+                     item.Type == (int)TransactionItemTypes.CheckRecRecBack)
             {
                 check += item.Amount;
             }
-            else if (item.Type == 60)
+            else if (item.Type == (int)TransactionItemTypes.Discount)
             {
                 returned += item.Amount;
             }
-            else if (item.Type == 30)
+            else if (item.Type == (int)TransactionItemTypes.OnAccount)
             {
                 oac += item.Amount;
             }
         }
 
         var oayien = items.FindAll(I =>
-                I.Type == 70 && I.batch != 200)
+                I.Type == (int)TransactionItemTypes.IncomeExpense && I.batch != 200)
             .Select(t => new
             {
                 نوع = _reportService.GetActionString(t),
@@ -828,7 +828,7 @@ public class PrintController : Controller
             }).ToList();
         var oayien_sum = oayien.Sum(t => t.مبلغ);
         var discounts = items.FindAll(ti =>
-            ti.Type == 130);
+            ti.Type == (int)TransactionItemTypes.Sale);
         decimal discount = decimal.Zero;
         foreach (var dis in discounts)
         {
@@ -843,17 +843,17 @@ public class PrintController : Controller
         }
 
         var pardakhthaa = items.FindAll(I =>
-                I.Type == 20 ||
-                I.Type == 40 ||
-                I.Type == 43 ||
-                I.Type == 50 ||
-                I.Type == 52 ||
-                I.Type == 55 ||
-                I.Type == 60 ||
-                I.Type == 30 ||
-                I.Type == 110 ||
-                I.Type == 90 ||
-                I.Type == 180
+                I.Type == (int)TransactionItemTypes.Cash ||
+                I.Type == (int)TransactionItemTypes.CheckPay ||
+                I.Type == (int)TransactionItemTypes.CheckPayReceiveBack ||
+                I.Type == (int)TransactionItemTypes.CheckRec ||
+                I.Type == (int)TransactionItemTypes.CheckRecPay ||
+                I.Type == (int)TransactionItemTypes.CheckRecRecBack ||
+                I.Type == (int)TransactionItemTypes.Discount ||
+                I.Type == (int)TransactionItemTypes.OnAccount ||
+                I.Type == (int)TransactionItemTypes.DebitCard ||
+                I.Type == (int)TransactionItemTypes.Deposit ||
+                I.Type == (int)TransactionItemTypes.Bank
         )
             .Select(t => new
             {
@@ -1063,11 +1063,11 @@ public class PrintController : Controller
         {
             foreach (var contact in contacts)
             {
-                if (contact.type == 12)
+                if (contact.type == (int)ContactType.TelWork)
                 {
                     phone_tell += contact.contactValue + " ";
                 }
-                else if (contact.type == 72)
+                else if (contact.type == (int)ContactType.AddressWork)
                 {
                     address += contact.contactValue + "---";
                 }

@@ -1,4 +1,5 @@
 using VelviMex.Core.Domian;
+using VelviMex.Core.Enums;
 using VelviMex.UserInterface.ViewModels.Payment;
 
 namespace VelviMex.UserInterface.Factories
@@ -17,21 +18,21 @@ namespace VelviMex.UserInterface.Factories
                 int detailId = 0, personId = 0, detailType = 0;
                 switch (payment.Type)
                 {
-                    case 20:
+                    case (int)TransactionItemTypes.Cash:
                         detailType = 1;
                         detailId = payment.SubType;
                         break;
-                    case 110:
+                    case (int)TransactionItemTypes.DebitCard:
                         detailType = 5;
                         detailId = payment.SubType;
                         break;
 
-                    case 30:
+                    case (int)TransactionItemTypes.OnAccount:
                         detailType = 7;
                         personId = payment.SubType;
                         detailId = 43;
                         break;
-                    case 60:
+                    case (int)TransactionItemTypes.Discount:
                         detailType = 0;
                         detailId = 93;
                         break;
