@@ -8,19 +8,19 @@ namespace VelviMex.Core.Helpers
     {
         public static bool RunCMD(string sCMDFile, string sArguments, string workingDir, bool async, out string err)
         {
-            using var s_Process = new Process();
+            using var process = new Process();
 
             err = "";
             try
             {
-                s_Process.StartInfo.FileName = sCMDFile;
-                s_Process.StartInfo.Arguments = sArguments;
+                process.StartInfo.FileName = sCMDFile;
+                process.StartInfo.Arguments = sArguments;
                 if (workingDir != "")
-                    s_Process.StartInfo.WorkingDirectory = workingDir;
-                s_Process.StartInfo.UseShellExecute = true;
-                s_Process.Start();
+                    process.StartInfo.WorkingDirectory = workingDir;
+                process.StartInfo.UseShellExecute = true;
+                process.Start();
                 if (!async)
-                    s_Process.WaitForExit();
+                    process.WaitForExit();
                 return true;
             }
             catch (Exception ex)

@@ -23,7 +23,7 @@ namespace VelviMex.Services.Reports
         private readonly IRepository<Account> _accountRepository;
         private readonly IPersonService _personService;
         private readonly IRepository<DebitCardDetails> _debitCardDetailsRepository;
-        private readonly IRepository<PayDepositDetails> _PayDepositDetailsRepository;
+        private readonly IRepository<PayDepositDetails> _payDepositDetailsRepository;
         private readonly IRepository<CheckPay> _checkPayRepository;
         private readonly IRepository<CheckRec> _checkRecRepository;
         private readonly IRepository<Note> _noteRepository;
@@ -41,7 +41,7 @@ namespace VelviMex.Services.Reports
             _accountRepository = accountRepository;
             _personService = personService;
             _debitCardDetailsRepository = debitCardDetailsRepository;
-            _PayDepositDetailsRepository = payDepositDetailsRepository;
+            _payDepositDetailsRepository = payDepositDetailsRepository;
             _checkPayRepository = checkPayRepository;
             _checkRecRepository = checkRecRepository;
             _noteRepository = noteRepository;
@@ -143,7 +143,7 @@ namespace VelviMex.Services.Reports
         #region Surat Hesab Shakhs
         public string GetActionString(TransactionItem transactionItem)
         {
-            // The transaction is only used by the PersonEtebary and SanadKala cases. If it is
+            // The transaction is only used by the OnAccount and Sale cases. If it is
             // null, those two cases throw, because this method has no catch.
             var trans = _transactionRepository.GetById(transactionItem.transId);
             switch ((TransactionItemTypes)transactionItem.Type)
@@ -242,7 +242,7 @@ namespace VelviMex.Services.Reports
                 try
                 {
                     // The product is looked up by the item's PersonId. It is only read in the
-                    // SanadKala branch, so a failed lookup leaves it null and only empties that
+                    // Sale branch, so a failed lookup leaves it null and only empties that
                     // branch's text.
                     product = _productService.Get(transactionItem.PersonId);
                 }
@@ -250,14 +250,14 @@ namespace VelviMex.Services.Reports
                 {
                 }
                 var account = _accountRepository.GetById(transactionItem.AccId);
-                // For these account ids, a PersonDorC line also shows the company of the
+                // For these account ids, an Other line also shows the company of the
                 // transaction's person. If no person was found, the null dereference is caught by
                 // the outer catch and the detail becomes empty.
-                bool uies = transactionItem.AccId == 13 || transactionItem.AccId == 5 || transactionItem.AccId == 10 || transactionItem.AccId == 11 || transactionItem.AccId == 12;
+                bool showsCompany = transactionItem.AccId == 13 || transactionItem.AccId == 5 || transactionItem.AccId == 10 || transactionItem.AccId == 11 || transactionItem.AccId == 12;
                 switch ((TransactionItemTypes)transactionItem.Type)
                 {
                     case TransactionItemTypes.Other:
-                        if (uies)
+                        if (showsCompany)
                             return $"{account.Name} - {person.company}";
                         return account.Name;
                     case TransactionItemTypes.Cash:
@@ -274,12 +274,12 @@ namespace VelviMex.Services.Reports
                             {
                                 if (onAccountDetailItem.DueDate.Date < DateTime.Now.Date)
                                 {
-                                    var cc = DateTime.Now.Date - onAccountDetailItem.DueDate.Date;
+                                    var overdue = DateTime.Now.Date - onAccountDetailItem.DueDate.Date;
                                     // Interest is percent times days overdue divided by 3000,
                                     // times the amount, then made positive and rounded to a whole
                                     // number. For example, 3 percent, 10 days late and an amount
                                     // of 1,000,000 gives 3*10/3000*1,000,000 = 10,000.
-                                    var delayCost = Math.Round(Math.Abs((onAccountDetailItem.DelayPercent * cc.Days) / 3000 * transactionItem.Amount));
+                                    var delayCost = Math.Round(Math.Abs((onAccountDetailItem.DelayPercent * overdue.Days) / 3000 * transactionItem.Amount));
                                     if (delayCost != 0)
                                     {
                                         result += "-" + $"سود تاخیر : {delayCost}";
@@ -361,11 +361,11 @@ namespace VelviMex.Services.Reports
                     case TransactionItemTypes.Deposit:
                         return $"واریز به حساب {account.Name} فیش {transactionItem.externaldocNo}";
                     case TransactionItemTypes.PayDeposit:
-                        var QHavaleItem = _PayDepositDetailsRepository.GetById(transactionItem.detailsId);
-                        StringBuilder QHavaleItemSB = new StringBuilder();
-                        QHavaleItemSB.AppendFormat("شماره {0} ", QHavaleItem.BankDocNo);
-                        QHavaleItemSB.AppendFormat("بانک {0} ", QHavaleItem.BankName);
-                        return QHavaleItemSB.ToString();
+                        var payDepositItem = _payDepositDetailsRepository.GetById(transactionItem.detailsId);
+                        StringBuilder payDepositItemSB = new StringBuilder();
+                        payDepositItemSB.AppendFormat("شماره {0} ", payDepositItem.BankDocNo);
+                        payDepositItemSB.AppendFormat("بانک {0} ", payDepositItem.BankName);
+                        return payDepositItemSB.ToString();
                     case TransactionItemTypes.DebitCard:
                         var debitCt = _debitCardDetailsRepository.GetById(transactionItem.detailsId);
                         return $"کارت بانک {account.Name}" + (debitCt.CardNo != "" ? " شماره: " + debitCt.CardNo : string.Empty) + (transactionItem.externaldocNo != "" ? " رسید: " + transactionItem.externaldocNo : string.Empty) + "";
@@ -453,7 +453,7 @@ namespace VelviMex.Services.Reports
                         // branch.
                         var person = trans == null ? null : _personRepository.GetById(trans.PersonId);
                         var account = _accountRepository.GetById(transactionItem.AccId);
-                        // Type 30 items get a transfer description from the sign of the debit:
+                        // OnAccount items get a transfer description from the sign of the debit:
                         // below zero reads as "transfer from", otherwise "transfer to". Any other
                         // type, or a missing transaction or person, gets the action and detail
                         // text instead.

@@ -58,20 +58,20 @@ namespace VelviMex.Services.Update
 
             //raw json file from server
             string url = _configuration["AppSettings:UpdateListUrl"];
-            List<WebServiceVersion> stateInfo;
+            List<WebServiceVersion> versions;
             using (var webClient = new System.Net.WebClient())
             {
                 //setting encode to UFT8 is essential
                 webClient.Encoding = System.Text.Encoding.UTF8;
 
                 //deserialize back to object
-                stateInfo = JsonSerializer.Deserialize<List<WebServiceVersion>>(webClient.DownloadString(url));
+                versions = JsonSerializer.Deserialize<List<WebServiceVersion>>(webClient.DownloadString(url));
             }
-            if (stateInfo == null||!stateInfo.Any())
+            if (versions == null||!versions.Any())
                 return "";
 
             
-            var updateWebServices = stateInfo.Where(x => x.DataBaseVersion > CURRENT_VERSION_WEBSERVICE_DataBase).ToList();
+            var updateWebServices = versions.Where(x => x.DataBaseVersion > CURRENT_VERSION_WEBSERVICE_DataBase).ToList();
 
             if (updateWebServices == null || ! updateWebServices.Any())
                 return "";

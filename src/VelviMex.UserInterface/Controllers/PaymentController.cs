@@ -33,9 +33,9 @@ namespace VelviMex.UserInterface.Controllers
         [HttpGet]
         public IActionResult GetAllFinancialFunds()
         {
-            var banks = _paymentService.GetAllFinancialFunds();
+            var funds = _paymentService.GetAllFinancialFunds();
 
-            var result = banks.Select(x => new { value = x.id, Name = x.Name }).ToList();
+            var result = funds.Select(x => new { value = x.id, Name = x.Name }).ToList();
 
             return Ok(result);
         }

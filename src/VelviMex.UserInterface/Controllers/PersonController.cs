@@ -91,9 +91,9 @@ namespace VelviMex.UserInterface.Controllers
         [HttpGet]
         public IActionResult GetAllContacts()
         {
-            var contacsts = _contactService.GetAllContacts();
+            var contacts = _contactService.GetAllContacts();
 
-            return Ok(contacsts);
+            return Ok(contacts);
         }
 
         #endregion

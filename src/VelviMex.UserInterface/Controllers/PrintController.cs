@@ -448,7 +448,7 @@ public class PrintController : Controller
 
         decimal cash = decimal.Zero;
         decimal check = decimal.Zero;
-        decimal returned = decimal.Zero;
+        decimal invoiceDiscount = decimal.Zero;
         decimal oac = decimal.Zero;
         foreach (var item in items)
         {
@@ -466,7 +466,7 @@ public class PrintController : Controller
             }
             else if (item.Type == (int)TransactionItemTypes.Discount)
             {
-                returned += item.Amount;
+                invoiceDiscount += item.Amount;
             }
             else if (item.Type == (int)TransactionItemTypes.OnAccount)
             {
@@ -574,7 +574,7 @@ public class PrintController : Controller
             try
             {
                 row["جمع_فاکتور"] = (
-                    buySell.TaxRow != null || oayien.Count > 0 || returned != decimal.Zero
+                    buySell.TaxRow != null || oayien.Count > 0 || invoiceDiscount != decimal.Zero
                         ? Math.Abs(buySell.Total) -
                           (
                               buySell.TaxRow == null
@@ -598,10 +598,10 @@ public class PrintController : Controller
                 row["مالیات"] = "0";
             }
 
-            var total = Math.Abs(buySell.Total + oayien_sum + returned);
+            var total = Math.Abs(buySell.Total + oayien_sum + invoiceDiscount);
             row["تخفیف_اقلام"] = Math.Abs(discount).ToString(Converter.NumberFormat);
-            row["تخفیف_فاکتور"] = Math.Abs(returned).ToString(Converter.NumberFormat);
-            row["تخفیف_کل"] = (Math.Abs(discount) + Math.Abs(returned)).ToString(Converter.NumberFormat);
+            row["تخفیف_فاکتور"] = Math.Abs(invoiceDiscount).ToString(Converter.NumberFormat);
+            row["تخفیف_کل"] = (Math.Abs(discount) + Math.Abs(invoiceDiscount)).ToString(Converter.NumberFormat);
             row["جمع_کل"] = (total).ToString(Converter.NumberFormat);
             row["نقدی"] = Math.Abs(cash).ToString(Converter.NumberFormat);
             row["چک"] = Math.Abs(check).ToString(Converter.NumberFormat);
@@ -791,7 +791,7 @@ public class PrintController : Controller
 
         decimal cash = decimal.Zero;
         decimal check = decimal.Zero;
-        decimal returned = decimal.Zero;
+        decimal invoiceDiscount = decimal.Zero;
         decimal oac = decimal.Zero;
         foreach (var item in items)
         {
@@ -809,7 +809,7 @@ public class PrintController : Controller
             }
             else if (item.Type == (int)TransactionItemTypes.Discount)
             {
-                returned += item.Amount;
+                invoiceDiscount += item.Amount;
             }
             else if (item.Type == (int)TransactionItemTypes.OnAccount)
             {
@@ -897,7 +897,7 @@ public class PrintController : Controller
         {
             html = html.Replace("[جمع_فاکتور]",
                 (
-                    buySell.TaxRow != null || oayien.Count > 0 || returned != decimal.Zero
+                    buySell.TaxRow != null || oayien.Count > 0 || invoiceDiscount != decimal.Zero
                         ? Math.Abs(buySell.Total) -
                           (
                               buySell.TaxRow == null
@@ -923,10 +923,10 @@ public class PrintController : Controller
         }
 
 
-        var total = Math.Abs(buySell.Total + oayien_sum + returned);
+        var total = Math.Abs(buySell.Total + oayien_sum + invoiceDiscount);
         html = html.Replace("[تخفیف_اقلام]", Math.Abs(discount).ToString(Converter.NumberFormat));
-        html = html.Replace("[تخفیف_فاکتور]", Math.Abs(returned).ToString(Converter.NumberFormat));
-        html = html.Replace("[تخفیف_کل]", (Math.Abs(discount) + Math.Abs(returned)).ToString(Converter.NumberFormat));
+        html = html.Replace("[تخفیف_فاکتور]", Math.Abs(invoiceDiscount).ToString(Converter.NumberFormat));
+        html = html.Replace("[تخفیف_کل]", (Math.Abs(discount) + Math.Abs(invoiceDiscount)).ToString(Converter.NumberFormat));
         html = html.Replace("[جمع_کل]", (total).ToString(Converter.NumberFormat));
         html = html.Replace("[نقدی]", Math.Abs(cash).ToString(Converter.NumberFormat));
         html = html.Replace("[چک]", Math.Abs(check).ToString(Converter.NumberFormat));

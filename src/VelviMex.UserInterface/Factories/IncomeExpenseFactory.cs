@@ -18,9 +18,9 @@ public class IncomeExpenseFactory : IIncomeExpenseFactory
     public IncomeExpenseInsertServiceViewModel
         PrepareIncomeExpenseServiceModel(IncomeExpenseInsertViewModel model)
     {
-        IncomeExpenseInsertServiceViewModel serive = new IncomeExpenseInsertServiceViewModel();
+        IncomeExpenseInsertServiceViewModel serviceModel = new IncomeExpenseInsertServiceViewModel();
 
-        serive.Transaction = new VelviMex.Core.Domian.Transaction
+        serviceModel.Transaction = new VelviMex.Core.Domian.Transaction
         {
             Id = 0,
             amount = model.IsIncome ? model.Amount : -1 * model.Amount,
@@ -37,7 +37,7 @@ public class IncomeExpenseFactory : IIncomeExpenseFactory
             PersonName = string.Empty,
             TransactionSubType = model.IsIncome ? (int)TransactionSubTypes.Income : (int)TransactionSubTypes.Expense
         };
-        serive.TransactionItems.Add(new VelviMex.Core.Domian.TransactionItem
+        serviceModel.TransactionItems.Add(new VelviMex.Core.Domian.TransactionItem
         {
             Id = 0,
             transId = 0,
@@ -56,7 +56,7 @@ public class IncomeExpenseFactory : IIncomeExpenseFactory
             Currency = string.Empty,
             CurrencyAmount = 0,
         });
-        serive.TransactionItems.AddRange(_paymentFactory.PrepareTransactionItemsOfPayment(model.Payments, model.IsIncome));
-        return serive;
+        serviceModel.TransactionItems.AddRange(_paymentFactory.PrepareTransactionItemsOfPayment(model.Payments, model.IsIncome));
+        return serviceModel;
     }
 }

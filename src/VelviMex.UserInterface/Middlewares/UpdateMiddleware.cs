@@ -24,18 +24,18 @@ public class UpdateMiddleware
         return hourstr + minutestr;
     }
 
-    public Task Invoke(HttpContext httpContext, IUpdateService _updateService, IHostApplicationLifetime _lifeTime,
-        Microsoft.AspNetCore.Hosting.IHostingEnvironment _hostingEnvironment)
+    public Task Invoke(HttpContext httpContext, IUpdateService updateService, IHostApplicationLifetime lifeTime,
+        Microsoft.AspNetCore.Hosting.IHostingEnvironment hostingEnvironment)
     {
         string updatingDir = "Updating";
         string updateFile = updatingDir + "/update";
         string webServiceFile = updatingDir + "/webservice.zip";
         string webServiceTempFile = updatingDir + "/webservicetemp.zip";
-        int versionOfWebService = _updateService.GetCurrentVersionOfWebService();
-        int versionOfJalvatecNsSystem = _updateService.GetCurrentVersionOfJalvatecNSSystem();
+        int versionOfWebService = updateService.GetCurrentVersionOfWebService();
+        int versionOfJalvatecNsSystem = updateService.GetCurrentVersionOfJalvatecNSSystem();
         if (versionOfWebService < versionOfJalvatecNsSystem)
         {
-            string urlOfWebService = _updateService.GetDownloadUrlOfWebService();
+            string urlOfWebService = updateService.GetDownloadUrlOfWebService();
             if (string.IsNullOrWhiteSpace(urlOfWebService)) return _next(httpContext);
             if (!File.Exists(updateFile))
             {
@@ -47,11 +47,11 @@ public class UpdateMiddleware
             Process[] processCollection = Process.GetProcessesByName("VelviMex.Updater");
             if (processCollection.Length == 0 && File.Exists(webServiceFile))
             {
-                ProcessStartInfo process = new ProcessStartInfo(Path.Combine(_hostingEnvironment.ContentRootPath,
+                ProcessStartInfo process = new ProcessStartInfo(Path.Combine(hostingEnvironment.ContentRootPath,
                                                                  "Updating\\Updater\\VelviMex.Updater.exe"));
                 process.UseShellExecute = true;
                 Process.Start(process);
-                _lifeTime.StopApplication();
+                lifeTime.StopApplication();
                 httpContext.Response.StatusCode = 426;
                 return Task.CompletedTask;
             }
@@ -76,12 +76,12 @@ public class UpdateMiddleware
                 using WebClient client = new WebClient();
                 client.DownloadFile(urlOfWebService, webServiceTempFile);
                 File.Move(webServiceTempFile, webServiceFile);
-                ProcessStartInfo process = new ProcessStartInfo(Path.Combine(_hostingEnvironment.ContentRootPath,
+                ProcessStartInfo process = new ProcessStartInfo(Path.Combine(hostingEnvironment.ContentRootPath,
                                                                  "Updating\\Updater\\VelviMex.Updater.exe"));
                 process.UseShellExecute = true;
                 Process.Start(process);
                 httpContext.Response.StatusCode = 426;
-                if (string.IsNullOrWhiteSpace(downloadedfilepath)) _lifeTime.StopApplication();
+                if (string.IsNullOrWhiteSpace(downloadedfilepath)) lifeTime.StopApplication();
                 return Task.CompletedTask;
             }
 
