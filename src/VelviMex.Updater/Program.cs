@@ -4,8 +4,6 @@ using System.IO;
 using System.IO.Compression;
 using System.Threading.Tasks;
 
-#nullable disable
-
 internal class Program
 {
     private static async Task Main(string[] args)

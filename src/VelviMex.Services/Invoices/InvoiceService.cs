@@ -73,7 +73,7 @@ namespace VelviMex.Services.Invoices
             if (result <= 0)
                 return 1;
 
-            return (Convert.ToInt32(result) + 1);
+            return result + 1;
         }
 
         /// <summary>
@@ -91,7 +91,7 @@ namespace VelviMex.Services.Invoices
             if (result <= 0)
                 return 1;
 
-            return (Convert.ToInt32(result) + 1);
+            return result + 1;
         }
 
         /// <summary>
@@ -237,7 +237,7 @@ namespace VelviMex.Services.Invoices
             if (result <= 0)
                 return 1;
 
-            return (Convert.ToInt32(result) + 1);
+            return result + 1;
         }
         public int GetPreLastDetailsId(int type, int detailsType)
         {
@@ -250,7 +250,7 @@ namespace VelviMex.Services.Invoices
             if (result <= 0)
                 return 1;
 
-            return (Convert.ToInt32(result) + 1);
+            return result + 1;
         }
         public Transaction GetTransaction(int Id)
         {

@@ -130,15 +130,13 @@ namespace VelviMex.Services.Products
             // Only the first matching barcode row is used when the same code is assigned more than
             // once.
             var productId = _productBarcodeRepository.AsQueryable().Where(x => x.Barcode == barcode).FirstOrDefault()?.ProductId;
-            // The null check above means the ?? 0 fallback is never reached.
-            return productId is null ? null : _productRepository.GetById(productId??0);
+            return productId is null ? null : _productRepository.GetById(productId.Value);
         }
 
         public string GetCountString(decimal Count, bool DecimalUnit)
         {
             // The sign is dropped, so returns or negative stock display as positive counts.
-            decimal Count1 = Math.Abs(Count);
-            return Count1.ToString(DecimalUnit ? Converter.NumberFormatWithDecimal : Converter.NumberFormatNoDecimal);
+            return Math.Abs(Count).ToString(DecimalUnit ? Converter.NumberFormatWithDecimal : Converter.NumberFormatNoDecimal);
         }
 
         /// <summary>

@@ -383,16 +383,15 @@ namespace VelviMex.Services.Reports
                             if (saleProp.UnitPrice == 0 || saleProp.Count == 0)
                                 discountPercent = 0;
                             else
-                                discountPercent = Math.Abs(Math.Round((decimal)100.00 * saleProp.Discount / (saleProp.UnitPrice * saleProp.Count), 4));
+                                discountPercent = Math.Abs(Math.Round(100m * saleProp.Discount / (saleProp.UnitPrice * saleProp.Count), 4));
                         }
                         else
                             discountPercent = saleProp.Discount;
-                        var discount = discountPercent;
                         string strDiscount = "";
                         if (saleProp.ShowDiscountInPercent)
-                            strDiscount = Converter.ToRialMoneyString(discount) + "% (" + Converter.ToRialMoneyString(saleProp.Discount) + ")";
+                            strDiscount = Converter.ToRialMoneyString(discountPercent) + "% (" + Converter.ToRialMoneyString(saleProp.Discount) + ")";
                         else
-                            strDiscount = Converter.ToRialMoneyString(discount);
+                            strDiscount = Converter.ToRialMoneyString(discountPercent);
                         // The count is shown as an absolute value, because return lines can hold
                         // negative counts. The format trims trailing zeros, so 2.500 prints as
                         // "2.5". The discount label and value are left out when the discount is

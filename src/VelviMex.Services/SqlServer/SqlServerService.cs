@@ -16,12 +16,12 @@ namespace VelviMex.Services.SqlServer
                 if (searchInNetwork)
                 {
                     //Get current  machine name
-                    string serverName = Environment.MachineName.ToString();
+                    string serverName = Environment.MachineName;
 
                     //Get a instance of SqlDataSourceEnumerator
                     SqlDataSourceEnumerator instance = SqlDataSourceEnumerator.Instance;
 
-                    System.Data.DataTable dataTable = instance.GetDataSources(); ;
+                    System.Data.DataTable dataTable = instance.GetDataSources();
 
                     for (int i = 0; i < dataTable.Rows.Count; i++)
                     {

@@ -37,9 +37,7 @@ namespace VelviMex.Services.TierPrices
         public IList<CustomerInRole> GetCustomerInRoles()
         {
 
-            var customerroles = _customerInRoleRepository.GetAll().ToList();
-
-            return customerroles;
+            return _customerInRoleRepository.GetAll().ToList();
         }
 
         /// <summary>
@@ -47,9 +45,7 @@ namespace VelviMex.Services.TierPrices
         /// </summary>
         public IList<CustomerRole> GetCustomerRoles()
         {
-            var customerroles = _customerRoleRepository.GetAll().ToList();
-     
-            return customerroles;
+            return _customerRoleRepository.GetAll().ToList();
         }
 
 
@@ -59,9 +55,7 @@ namespace VelviMex.Services.TierPrices
         public IList<TierPrice> GetTierPrices()
         {
 
-            var tierPrices = _tierPriceRepository.GetAll().ToList();
-     
-            return tierPrices;
+            return _tierPriceRepository.GetAll().ToList();
         }
 
         #endregion

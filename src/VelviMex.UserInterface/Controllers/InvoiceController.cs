@@ -92,20 +92,16 @@ namespace VelviMex.UserInterface.Controllers
                 //است پره  سفارش
                 if (model.Order.isPre)
                 {
-                    PreInvoiceServiceViewModel ServiceModel = null;
+                    var serviceModel = _invoiceModelFactory.PrepareInsertPreInvoiceServiceViewModel(model);
 
-                    ServiceModel = _invoiceModelFactory.PrepareInsertPreInvoiceServiceViewModel(model);
-
-                    transactionId = _invoiceService.InsertPre(ServiceModel.transaction, ServiceModel.transactionItems, ServiceModel.saleProps);
+                    transactionId = _invoiceService.InsertPre(serviceModel.transaction, serviceModel.transactionItems, serviceModel.saleProps);
                 }
                 //!!!سفارش فروش
                 else
                 {
-                    InvoiceServiceViewModel ServiceModel = null;
+                    var serviceModel = _invoiceModelFactory.PrepareInsertInvoiceServiceViewModel(model);
 
-                    ServiceModel = _invoiceModelFactory.PrepareInsertInvoiceServiceViewModel(model);
-
-                    transactionId = _invoiceService.Insert(ServiceModel.transaction, ServiceModel.transactionItems, ServiceModel.saleProps);
+                    transactionId = _invoiceService.Insert(serviceModel.transaction, serviceModel.transactionItems, serviceModel.saleProps);
                 }
             }
             catch
@@ -125,7 +121,7 @@ namespace VelviMex.UserInterface.Controllers
         public IActionResult PrintInvoice(bool isPre, int InvoiceId)
         {
 
-            string filePath = Path.Combine(_hostEnvironment.WebRootPath, $"file/invoice.pdf");
+            string filePath = Path.Combine(_hostEnvironment.WebRootPath, "file/invoice.pdf");
             Response.Headers.Add("Content-Disposition", "inline; filename=invoice.pdf");
             return PhysicalFile(filePath, "application/pdf");
 

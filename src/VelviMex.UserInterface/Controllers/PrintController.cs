@@ -248,7 +248,6 @@ public class PrintController : Controller
             foreach (var d in data)
             {
                 var dr = table2.NewRow();
-                string trans_date = d.date;
                 dr["تاریخ"] = d.date;
                 dr["سریال_سند"] = d.transid;
                 dr["سند"] = d.number;
@@ -1048,7 +1047,6 @@ public class PrintController : Controller
             model.ShowDetails,
             model.ShowSummery,
             model.BranchId);
-        string path = _appSettings.ReportPath;
         if (data == null || !data.Any()) return Content(string.Empty);
 
         var company = _companyService.GetDefaultCompany();

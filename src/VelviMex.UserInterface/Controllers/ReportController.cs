@@ -23,14 +23,12 @@ namespace VelviMex.UserInterface.Controllers
         {
             HttpContext.Response.StatusCode = 200;
 
-            var result = _reportService.GetMojudiKala(model.PageIndex
+            return _reportService.GetMojudiKala(model.PageIndex
                 , model.PageSize
                 , model.GroupId
                 , model.StoreId
                 , model.date
                 , model.StockState);
-
-            return result;
         }
 
         [Route("/Report/GetHesabNaghdi")]
@@ -39,9 +37,7 @@ namespace VelviMex.UserInterface.Controllers
         {
             HttpContext.Response.StatusCode = 200;
 
-            var result = _reportService.GetHesabNaghdi(model.Date,model.DebitOrCredit);
-
-            return result;
+            return _reportService.GetHesabNaghdi(model.Date,model.DebitOrCredit);
         }
 
         [Route("/Report/GetHesabBank")]
@@ -50,9 +46,7 @@ namespace VelviMex.UserInterface.Controllers
         {
             HttpContext.Response.StatusCode = 200;
 
-            var result = _reportService.GetHesabBank(model.Date);
-
-            return result;
+            return _reportService.GetHesabBank(model.Date);
         }
 
         [Route("/Report/GetSuratHesabShakhs")]
@@ -61,9 +55,7 @@ namespace VelviMex.UserInterface.Controllers
         {
             HttpContext.Response.StatusCode = 200;
 
-            var result = _reportService.GetSuratHesabShakhs(model.PersonId, model.FromDate, model.ToDate, model.ShowDetails, model.ShowSummery, model.BranchId);
-
-            return result;
+            return _reportService.GetSuratHesabShakhs(model.PersonId, model.FromDate, model.ToDate, model.ShowDetails, model.ShowSummery, model.BranchId);
         }
 
         [Route("/Report/GetHesabShakhs")]
@@ -72,9 +64,7 @@ namespace VelviMex.UserInterface.Controllers
         {
             HttpContext.Response.StatusCode = 200;
 
-            var result = _reportService.GetHesabShakhs(model.PageIndex,model.PageSize,model.DepartmentId,model.date,model.debitOrCredit);
-
-            return result;
+            return _reportService.GetHesabShakhs(model.PageIndex,model.PageSize,model.DepartmentId,model.date,model.debitOrCredit);
         }
 
         [Route("/Report/GetSuratHesabBank")]

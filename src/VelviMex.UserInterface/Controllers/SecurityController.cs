@@ -20,9 +20,7 @@ namespace VelviMex.UserInterface.Controllers
         {
             HttpContext.Response.StatusCode=200;
 
-            var result= _personService.GetPermissions(personId);
-
-            return result;
+            return _personService.GetPermissions(personId);
         }
     }
 }
