@@ -357,7 +357,7 @@ namespace VelviMex.Services.Reports
                     case TransactionItemTypes.IncomeExpense:
                         return account.Name;
                     case TransactionItemTypes.PrePayment:
-                        return $"{_personService.GetFullName(person)}";
+                        return _personService.GetFullName(person);
                     case TransactionItemTypes.Deposit:
                         return $"واریز به حساب {account.Name} فیش {transactionItem.externaldocNo}";
                     case TransactionItemTypes.PayDeposit:
@@ -370,7 +370,7 @@ namespace VelviMex.Services.Reports
                         var debitCt = _debitCardDetailsRepository.GetById(transactionItem.detailsId);
                         return $"کارت بانک {account.Name}" + (debitCt.CardNo != "" ? " شماره: " + debitCt.CardNo : string.Empty) + (transactionItem.externaldocNo != "" ? " رسید: " + transactionItem.externaldocNo : string.Empty) + "";
                     case TransactionItemTypes.PayBalance:
-                        return $"{_personService.GetFullName(person)}";
+                        return _personService.GetFullName(person);
                     case TransactionItemTypes.Sale:
                         var saleProp = _salePropRepository.GetById(transactionItem.detailsId);
                         decimal discountPercent;

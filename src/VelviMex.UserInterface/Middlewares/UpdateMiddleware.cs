@@ -39,8 +39,7 @@ public class UpdateMiddleware
             if (string.IsNullOrWhiteSpace(urlOfWebService)) return _next(httpContext);
             if (!File.Exists(updateFile))
             {
-                var fileDispose = File.Create(updateFile);
-                fileDispose.Dispose();
+                File.Create(updateFile).Dispose();
             }
 
             string downloadedfilepath = string.Empty;
