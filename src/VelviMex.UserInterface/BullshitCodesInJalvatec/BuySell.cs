@@ -161,8 +161,7 @@ namespace VelviMex.UserInterface.BullshitCodesInJalvatec
                 {
                     kharde = Convert.ToDecimal(kharde) * 10 % 10 >= 1 ? Math.Ceiling(Convert.ToDecimal(kharde)).ToRialMoneyString() : Math.Floor(Convert.ToDecimal(kharde)).ToRialMoneyString();
                 }
-                decimal price = 0;
-                price = (Math.Abs(saleProp.Count) * Math.Abs(saleProp.UnitPrice)) - Math.Abs(saleProp.Discount);
+                decimal price = (Math.Abs(saleProp.Count) * Math.Abs(saleProp.UnitPrice)) - Math.Abs(saleProp.Discount);
                 if (ti.Amount < 0)
                 {
                     price = -1 * price;

@@ -129,7 +129,6 @@ public class PrintController : Controller
         report.Load(path + "RptPersonAccount.mrt");
 
         var company = _companyService.GetDefaultCompany();
-        var person = _personService.Get(company.personId);
 
         DataTable table1 = new DataTable("جزییات");
         DataTable table2 = new DataTable("گزارش");
@@ -306,7 +305,6 @@ public class PrintController : Controller
     [HttpPost]
     public ActionResult Invoice([FromBody] PrintInvoiceViewModel model)
     {
-        string number = string.Empty;
         Core.Domian.PreTransaction preTransaction = null;
         Core.Domian.Transaction transaction = null;
         List<Core.Domian.PreTransactionItem> items_pre = new List<Core.Domian.PreTransactionItem>();
@@ -376,8 +374,6 @@ public class PrintController : Controller
             }
         }
 
-        number = (transaction.Number).ToString() + string.Empty;
-
         StiReport report = new StiReport();
         string path = _appSettings.ReportPath;
         report.Load(GetFilePath(path, (SalesType) transaction.TransactionSubType, model.isPre));
@@ -422,16 +418,6 @@ public class PrintController : Controller
         dataTablePrinterInfo.Columns.Add("مبلغ_به_حروف");
 
         var row = dataTablePrinterInfo.NewRow();
-        var personTitle = _personService.GetFullName(person);
-
-        if (!string.IsNullOrEmpty(person.company?.Trim()))
-        {
-            if (!string.IsNullOrEmpty(personTitle))
-                personTitle = personTitle + " (" + person.company + ")";
-            else
-                personTitle += person.company;
-        }
-
         var otherpersonTitle = _personService.GetFullName(otherPerson).Trim();
 
         if (!string.IsNullOrEmpty(otherPerson.company?.Trim()))
@@ -690,7 +676,6 @@ public class PrintController : Controller
         var pardakhthaRow = htmlRows.Where(x => x.Name.Trim().ToLower() == "pardakhthaRow".ToLower()).FirstOrDefault()
             ?.Body ?? string.Empty;
 
-        string number = string.Empty;
         Core.Domian.PreTransaction preTransaction = null;
         Core.Domian.Transaction transaction = null;
         List<Core.Domian.PreTransactionItem> items_pre = new List<Core.Domian.PreTransactionItem>();
@@ -760,21 +745,12 @@ public class PrintController : Controller
             }
         }
 
-        number = (transaction.Number).ToString() + string.Empty;
+        var number = transaction.Number.ToString();
 
         Core.Domian.Company company = _companyService.GetDefaultCompany();
         var person = _personService.Get(company.personId);
         var otherPerson =
             transaction.PersonId < 1 ? new Core.Domian.Person() : _personService.Get(transaction.PersonId);
-
-        var personTitle = _personService.GetFullName(person);
-        if (!string.IsNullOrEmpty(person.company?.Trim()))
-        {
-            if (!string.IsNullOrEmpty(personTitle))
-                personTitle = personTitle + " (" + person.company + ")";
-            else
-                personTitle += person.company;
-        }
 
         var otherpersonTitle = _personService.GetFullName(otherPerson).Trim();
         if (!string.IsNullOrEmpty(otherPerson.company?.Trim()))
@@ -1050,9 +1026,6 @@ public class PrintController : Controller
         if (data == null || !data.Any()) return Content(string.Empty);
 
         var company = _companyService.GetDefaultCompany();
-        var person = _personService.Get(company.personId);
-
-        var table2 = new DataTable("گزارش");
 
         var phone_tell = string.Empty;
         var address = string.Empty;
